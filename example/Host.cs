@@ -6,6 +6,7 @@ using GameReaderCommon;
 using IRacingReader;
 using iRacingSDK;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using SimHub.Plugins;
 using TORRATIA.ExtraInputProperties;
 using TORRATIA.iRacingExtraProperties;
@@ -15,6 +16,8 @@ namespace Example
     /// <summary>A frames file: the session data, then one game frame after another.</summary>
     public class SessionFile
     {
+        /// <summary>Settings of the plugins as a user saved them, by name ("ExtraInputProperties.GeneralSettings").</summary>
+        public Dictionary<string, JObject> Settings { get; set; } = new Dictionary<string, JObject>();
         public SessionData SessionData { get; set; }
         public List<Frame> Frames { get; set; } = new List<Frame>();
 
@@ -44,8 +47,13 @@ namespace Example
         private IDataPlugin[] Plugins => new IDataPlugin[] { Input, IRacing };
         private StatusDataBase previous;
 
-        public Host()
+        public Host(Dictionary<string, JObject> settings)
         {
+            Directory.CreateDirectory(PluginExtensions.SettingsFolder);
+            foreach (var entry in settings)
+            {
+                File.WriteAllText(Path.Combine(PluginExtensions.SettingsFolder, entry.Key + ".json"), entry.Value.ToString());
+            }
             foreach (IDataPlugin plugin in Plugins)
             {
                 plugin.PluginManager = Manager;

@@ -16,7 +16,7 @@ catch (Exception e)
     Console.Error.WriteLine("error: can't read the frames file " + args[0] + ": " + e.Message);
     return 1;
 }
-var host = new Host();
+var host = new Host(file.Settings);
 host.Feed(file);
 foreach (string line in host.Properties())
 {

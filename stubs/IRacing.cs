@@ -53,7 +53,7 @@ namespace iRacingSDK
 
         private object Value(string name) => TryGetValue(name, out object value) ? value : null;
 
-        private T[] Values<T>(string name)
+        private T[] ArrayOf<T>(string name)
         {
             if (!base.TryGetValue(name, out object value)) return new T[0];
             return value as T[] ?? JArray.FromObject(value).ToObject<T[]>();
@@ -69,12 +69,12 @@ namespace iRacingSDK
         public float PitSvFuel => Convert.ToSingle(Value("PitSvFuel"));
         public int EngineWarnings => Convert.ToInt32(Value("EngineWarnings"));
         public SessionFlags SessionFlags => (SessionFlags)Convert.ToUInt32(Value("SessionFlags"));
-        public float[] CarIdxEstTime => Values<float>("CarIdxEstTime");
-        public float[] CarIdxLapDistPct => Values<float>("CarIdxLapDistPct");
-        public int[] CarIdxLap => Values<int>("CarIdxLap");
-        public int[] CarIdxLapCompleted => Values<int>("CarIdxLapCompleted");
-        public bool[] CarIdxOnPitRoad => Values<bool>("CarIdxOnPitRoad");
-        public TrackLocation[] CarIdxTrackSurface => Values<int>("CarIdxTrackSurface").Select(v => (TrackLocation)v).ToArray();
+        public float[] CarIdxEstTime => ArrayOf<float>("CarIdxEstTime");
+        public float[] CarIdxLapDistPct => ArrayOf<float>("CarIdxLapDistPct");
+        public int[] CarIdxLap => ArrayOf<int>("CarIdxLap");
+        public int[] CarIdxLapCompleted => ArrayOf<int>("CarIdxLapCompleted");
+        public bool[] CarIdxOnPitRoad => ArrayOf<bool>("CarIdxOnPitRoad");
+        public TrackLocation[] CarIdxTrackSurface => ArrayOf<int>("CarIdxTrackSurface").Select(v => (TrackLocation)v).ToArray();
 
         /// <summary>"Is&lt;flag&gt;" for each session flag, read from the SessionFlags bits.</summary>
         public Dictionary<string, bool> SessionFlagsDetails =>
