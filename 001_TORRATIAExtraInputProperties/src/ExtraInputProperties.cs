@@ -141,7 +141,7 @@ namespace TORRATIA.ExtraInputProperties
             // No clutch bite point is kept, so there is nothing to discard.
             DiscardClutchBitePoint = false;
 
-            bool gameRunning = data != null && data.GameRunning;
+            bool gameRunning = data.GameRunning;
             Settings.CurrentGame = gameRunning ? data.GameName : "";
             pluginManager.SetPropertyValue("CurrentGame", GetType(), Settings.CurrentGame);
 
