@@ -43,6 +43,7 @@ namespace iRacingSDK
             {
                 value = array.Any(v => v.Type == JTokenType.Boolean) ? array.ToObject<bool[]>()
                     : array.All(v => v.Type == JTokenType.Integer) ? (object)array.ToObject<int[]>() : array.ToObject<float[]>();
+                this[name] = value;
             }
             else if (value is long number)
             {
@@ -56,13 +57,19 @@ namespace iRacingSDK
         private T[] ArrayOf<T>(string name)
         {
             if (!base.TryGetValue(name, out object value)) return new T[0];
-            return value as T[] ?? JArray.FromObject(value).ToObject<T[]>();
+            if (!(value is T[] values))
+            {
+                // Converted once a sample: the plugin reads these arrays car by car.
+                values = JArray.FromObject(value).ToObject<T[]>();
+                this[name] = values;
+            }
+            return values;
         }
 
         public int SessionNum => Convert.ToInt32(Value("SessionNum"));
         public double SessionTime => Convert.ToDouble(Value("SessionTime"));
         public int CamCarIdx => Convert.ToInt32(Value("CamCarIdx"));
-        public int RadioTransmitCarIdx => Value("RadioTransmitCarIdx") == null ? -1 : Convert.ToInt32(Value("RadioTransmitCarIdx"));
+        public int RadioTransmitCarIdx => Value("RadioTransmitCarIdx") is object carIdx ? Convert.ToInt32(carIdx) : -1;
         public bool IsOnTrack => Convert.ToBoolean(Value("IsOnTrack"));
         public bool IsReplayPlaying => Convert.ToBoolean(Value("IsReplayPlaying"));
         public bool UnderPaceCar => Convert.ToBoolean(Value("UnderPaceCar"));
