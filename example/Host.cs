@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using GameReaderCommon;
 using IRacingReader;
 using iRacingSDK;
@@ -36,6 +38,8 @@ namespace Example
         public Dictionary<string, object> Properties { get; set; } = new Dictionary<string, object>();
         /// <summary>Actions triggered after the frame, by full name.</summary>
         public List<string> Actions { get; set; } = new List<string>();
+        /// <summary>How long the game stays on this frame; 0 gives one DataUpdate.</summary>
+        public double Seconds { get; set; }
     }
 
     /// <summary>Does SimHub's part: creates the plugins, starts them, feeds them frames and ends them.</summary>
@@ -61,7 +65,24 @@ namespace Example
             }
         }
 
+        /// <summary>Calls DataUpdate on the frame, triggers its actions, then calls DataUpdate
+        /// at SimHub's pace (60 times a second) until the frame's Seconds have passed.</summary>
         public void Feed(Frame frame, SessionData sessionData)
+        {
+            Update(frame, sessionData);
+            foreach (string action in frame.Actions)
+            {
+                Manager.TriggerAction(action);
+            }
+            var clock = Stopwatch.StartNew();
+            for (int call = 1; clock.Elapsed.TotalSeconds < frame.Seconds; call++)
+            {
+                Thread.Sleep(TimeSpan.FromSeconds(Math.Max(0, Math.Min(call / 60.0, frame.Seconds) - clock.Elapsed.TotalSeconds)));
+                Update(frame, sessionData);
+            }
+        }
+
+        private void Update(Frame frame, SessionData sessionData)
         {
             foreach (var property in frame.Properties)
             {
@@ -78,10 +99,6 @@ namespace Example
             foreach (IDataPlugin plugin in Plugins)
             {
                 plugin.DataUpdate(Manager, ref data);
-            }
-            foreach (string action in frame.Actions)
-            {
-                Manager.TriggerAction(action);
             }
         }
 

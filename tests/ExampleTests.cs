@@ -34,6 +34,7 @@ namespace Tests
             string[] lines = output.ToString().Split(Environment.NewLine);
             Assert.Contains("IRacingExtraProperties.iRacing_Player_CarNumber = 7", lines);
             Assert.Contains("IRacingExtraProperties.Chat_Message_LastSent = #fuel +5l", lines);
+            Assert.Contains("IRacingExtraProperties.SLB_Driver_02_PositionDisplayed = 2", lines);
             Assert.Contains("ExtraInputProperties.Gear = 3", lines);
         }
 
