@@ -75,9 +75,9 @@ namespace Example
                 Manager.TriggerAction(action);
             }
             var clock = Stopwatch.StartNew();
-            for (int call = 1; clock.Elapsed.TotalSeconds < frame.Seconds; call++)
+            while (clock.Elapsed.TotalSeconds < frame.Seconds)
             {
-                Thread.Sleep(TimeSpan.FromSeconds(Math.Max(0, Math.Min(call / 60.0, frame.Seconds) - clock.Elapsed.TotalSeconds)));
+                Thread.Sleep(TimeSpan.FromSeconds(1 / 60.0));
                 Update(frame, sessionData);
             }
         }

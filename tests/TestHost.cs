@@ -22,6 +22,9 @@ namespace Tests
         {
             RemovePluginFiles();
             PluginExtensions.SettingsFolder = folder;
+            // One DataUpdate a frame: the plugin's timed blocks then run on the first frame only,
+            // whatever the pace of the machine.
+            File.Frames.ForEach(frame => frame.Seconds = 0);
         }
 
         public Host Start()
