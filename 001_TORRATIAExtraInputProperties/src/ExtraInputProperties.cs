@@ -41,6 +41,8 @@ namespace TORRATIA.ExtraInputProperties
         private int steeringSaturationNonSimHubGame;
         private bool axisSourceCurrentGame;
         private bool shifterSourceCurrentGame;
+        // H-shifter gear of each mapped control, in the order they are tried
+        private Dictionary<string, ControlName> gears;
 
         private string wheelImagePathProp;
         private string wheelImagePathPropOld;
@@ -56,6 +58,13 @@ namespace TORRATIA.ExtraInputProperties
             ApplySteeringSaturationSettings();
             axisSourceCurrentGame = Settings.AxisSourceCurrentGame;
             shifterSourceCurrentGame = Settings.ShifterSourceCurrentGame;
+            // The panel renames these controls in place, so the table holds for the whole run.
+            gears = new Dictionary<string, ControlName>
+            {
+                { "1", Settings.HShifterDevice_1 }, { "2", Settings.HShifterDevice_2 }, { "3", Settings.HShifterDevice_3 },
+                { "4", Settings.HShifterDevice_4 }, { "5", Settings.HShifterDevice_5 }, { "6", Settings.HShifterDevice_6 },
+                { "7", Settings.HShifterDevice_7 }, { "R", Settings.HShifterDevice_R }
+            };
 
             string appDirectory = Convert.ToString(AppDomain.CurrentDomain.BaseDirectory);
             string wheelImagePath = appDirectory + "\\ImageLibrary\\Zenmetix\\Steering Wheels\\";
@@ -183,12 +192,6 @@ namespace TORRATIA.ExtraInputProperties
             }
             else
             {
-                var gears = new Dictionary<string, ControlName>
-                {
-                    { "1", Settings.HShifterDevice_1 }, { "2", Settings.HShifterDevice_2 }, { "3", Settings.HShifterDevice_3 },
-                    { "4", Settings.HShifterDevice_4 }, { "5", Settings.HShifterDevice_5 }, { "6", Settings.HShifterDevice_6 },
-                    { "7", Settings.HShifterDevice_7 }, { "R", Settings.HShifterDevice_R }
-                };
                 foreach (var entry in gears)
                 {
                     if (entry.Value.Name != "" && Convert.ToBoolean(pluginManager.GetPropertyValue("InputStatus." + entry.Value.Name)))
