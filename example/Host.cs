@@ -51,8 +51,14 @@ namespace Example
         private IDataPlugin[] Plugins => new IDataPlugin[] { Input, IRacing };
         private StatusDataBase previous;
 
-        public Host(Dictionary<string, JObject> settings)
+        /// <param name="properties">Properties that other plugins publish before these start, such as
+        /// the switches that the iRacing plugin reads once ("AAA.RecordPitLanesFromReplays").</param>
+        public Host(Dictionary<string, JObject> settings, Dictionary<string, object> properties = null)
         {
+            foreach (var property in properties ?? new Dictionary<string, object>())
+            {
+                Manager.SetHostPropertyValue(property.Key, property.Value);
+            }
             Directory.CreateDirectory(PluginExtensions.SettingsFolder);
             foreach (var entry in settings)
             {

@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using log4net;
+using log4net.Appender;
+using log4net.Config;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -127,6 +131,20 @@ namespace Tests
         }
 
         [Fact]
+        public void PitToggleAllRequestsTheServiceAndTheFuelWhileRefuelIsOff()
+        {
+            // With refuelling off and 30 laps to race, the calculator has fuel to add.
+            var log = new MemoryAppender();
+            BasicConfigurator.Configure(LogManager.GetRepository(typeof(SimHub.Logging.Current).Assembly), log);
+            test.File.Frames.ForEach(frame => { frame.Status.TotalLaps = 30; frame.Telemetry["dpFuelFill"] = 0; });
+            test.Start();
+            test.Feed(0, 3);
+
+            test.Trigger(Plugin + "Pit_Toggle_All(FuelCalc)");
+            Assert.Matches("not sent: #t ws fr fuel [0-9]+l$", log.GetEvents().Last().RenderedMessage);
+        }
+
+        [Fact]
         public void ReplayActionsReachTheReplayOnlyWhileOneIsPlaying()
         {
             test.Start();
@@ -158,6 +176,36 @@ namespace Tests
             test.Trigger(Plugin + "Discard_PitEntryExitLines");
             test.Feed(4, 1);
             Assert.Null(test[Plugin + "iRacing_DistanceToPitEntry"]);
+        }
+
+        [Fact]
+        public void ThePitEntryIsRecordedFromAReplayWhenTheSwitchAsksForIt()
+        {
+            test.Start(new Dictionary<string, object> { ["AAA.RecordPitLanesFromReplays"] = true });
+            test.File.Frames.ForEach(frame => frame.GameReplay = true);
+            test.Feed(0, 2);
+            test.File.Frames[2].Status.IsInPitLane = 1;
+            test.Feed(2, 2);
+            Assert.NotNull(test[Plugin + "iRacing_DistanceToPitEntry"]);
+        }
+
+        [Fact]
+        public void EachEndedStintMovesItsBestLapDownTheHistory()
+        {
+            test.Start();
+            test.Feed(0, 2);
+            // The player starts lap 4 after a 2:16.0 lap, which the stint records 3 s later.
+            test.File.Frames[2].Telemetry["CarIdxLap"] = new[] { 4, 3, 3, 3 };
+            test.File.Frames[2].Status.LastLapTime = TimeSpan.FromSeconds(136);
+            test.File.Frames[2].Seconds = 3.2;
+            test.Feed(2, 1);
+            // Into the pit stall and out, twice: each time out of the stall ends a stint.
+            test.File.Frames[3].Telemetry["CarIdxTrackSurface"] = new[] { 1, 3, 3, 3 };
+            test.Feed(3, 2);
+            test.Feed(3, 2);
+
+            Assert.Equal(TimeSpan.Zero, test[Plugin + "Stint_Previous_00_BestLapTime"]);
+            Assert.Equal(TimeSpan.FromSeconds(136), test[Plugin + "Stint_Previous_01_BestLapTime"]);
         }
 
         [Fact]

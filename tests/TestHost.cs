@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Example;
 using SimHub.Plugins;
@@ -27,9 +28,9 @@ namespace Tests
             File.Frames.ForEach(frame => frame.Seconds = 0);
         }
 
-        public Host Start()
+        public Host Start(Dictionary<string, object> properties = null)
         {
-            Host = new Host(File.Settings);
+            Host = new Host(File.Settings, properties);
             return Host;
         }
 

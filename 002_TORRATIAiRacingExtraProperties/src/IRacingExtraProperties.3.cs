@@ -216,7 +216,7 @@ namespace TORRATIA.iRacingExtraProperties
 
             logPerf = Convert.ToBoolean(pluginManager.GetPropertyValue("AAA.LogPluginPerformance"));
             recordRefLapFromReplays = Convert.ToBoolean(pluginManager.GetPropertyValue("AAA.RecordRefLapFromReplays"));
-            recordPitLanesFromReplays = Convert.ToBoolean(pluginManager.GetPropertyValue("AAA.AAA.RecordPitLanesFromReplays"));
+            recordPitLanesFromReplays = Convert.ToBoolean(pluginManager.GetPropertyValue("AAA.RecordPitLanesFromReplays"));
 
 
             PropsDeclaredOnceOnly(pluginManager);
@@ -273,7 +273,7 @@ namespace TORRATIA.iRacingExtraProperties
             {
                 if (iRacingRunning)
                 {
-                    WindowHook.SendToChat("#t ws fr" + fuelToAddButtonValue.ToString() + "l");
+                    WindowHook.SendToChat("#t ws fr fuel " + fuelToAddButtonValue.ToString() + "l");
                 }
 
             });
@@ -287,7 +287,7 @@ namespace TORRATIA.iRacingExtraProperties
                     }
                     else
                     {
-                        WindowHook.SendToChat("#!l !rf !rr !ws !fr" + fuelToAddButtonValue.ToString() + "l");
+                        WindowHook.SendToChat("#t ws fr fuel " + fuelToAddButtonValue.ToString() + "l");
                     }
                 }
 

@@ -193,10 +193,8 @@ namespace TORRATIA.iRacingExtraProperties
         private string IRGainLossEstimation(int positionInClass, double driverIRating, SortedDictionary<int, double> classOpponentsIRatings)
         {
             int classDriversCount = classOpponentsIRatings.Count;
-            // Integer division on both sides: with 9 drivers, 9 / 2 = 4, and for P2 (4 - 2) / 100
-            // = 0. The result is always 0 unless the difference reaches ±100, so any fraction is
-            // lost before it is assigned to fudge.
-            fudge = (classDriversCount / 2 - positionInClass) / 100;
+            // With 9 drivers, P2 gives (4.5 - 2) / 100 = 0.025.
+            fudge = (classDriversCount / 2d - positionInClass) / 100;
             tmpexpscore = 0;
             // The keys are read as 1..Count, so a gap in the keys skips one entry and any key
             // above Count is never added.
@@ -521,10 +519,8 @@ namespace TORRATIA.iRacingExtraProperties
                 leaderboardInterval[iDriver] = default_Interval;
                 leaderboardIntervalString[iDriver] = default_IntervalString;
                 leaderboardCarLogoPath[iDriver] = default_CarLogoPath;
-                // The class ID and relative-speed defaults are written crosswise here. The
-                // Default_CarIdx entry below uses default_CarClassID for both.
-                leaderboardCarClassID[iDriver] = (long)default_CarClassRelSpeed;
-                leaderboardCarClassRelSpeed[iDriver] = default_CarClassID;
+                leaderboardCarClassID[iDriver] = default_CarClassID;
+                leaderboardCarClassRelSpeed[iDriver] = default_CarClassRelSpeed;
                 leaderboardLastPitStopDuration[iDriver] = default_LastPitStopDuration;
                 leaderboardLastPitLaneDuration[iDriver] = default_LastPitLaneDuration;
                 leaderboardLastLapColor[iDriver] = default_LastLapColor;
@@ -588,7 +584,7 @@ namespace TORRATIA.iRacingExtraProperties
             leaderboardIntervalString[Default_CarIdx] = default_IntervalString;
             leaderboardCarLogoPath[Default_CarIdx] = default_CarLogoPath;
             leaderboardCarClassID[Default_CarIdx] = default_CarClassID;
-            leaderboardCarClassRelSpeed[Default_CarIdx] = default_CarClassID;
+            leaderboardCarClassRelSpeed[Default_CarIdx] = default_CarClassRelSpeed;
             leaderboardLastPitStopDuration[Default_CarIdx] = default_LastPitStopDuration;
             leaderboardLastPitLaneDuration[Default_CarIdx] = default_LastPitLaneDuration;
             leaderboardLapIncreased[Default_CarIdx] = false;

@@ -90,7 +90,7 @@ namespace TORRATIA.iRacingExtraProperties
             pluginManager.AddProperty("SLB_LapsSinceLastPit_Visible", this.GetType(), true.GetType(), "");
             pluginManager.AddProperty("SLB_LastPitStopDuration_Visible", this.GetType(), true.GetType(), "");
             pluginManager.AddProperty("SLB_P2P_Visible", this.GetType(), true.GetType(), "");
-            pluginManager.AddProperty("SLB_RLB_FontSize", this.GetType(), true.GetType(), "");
+            pluginManager.AddProperty("SLB_RLB_FontSize", this.GetType(), 0.GetType(), "");
             // Column positions use System.Int32 through 0.GetType(), which declares an int
             // property rather than setting a left offset of zero.
             pluginManager.AddProperty("SLB_Position_Left", this.GetType(), 0.GetType(), "");
@@ -105,9 +105,9 @@ namespace TORRATIA.iRacingExtraProperties
             pluginManager.AddProperty("SLB_ClubName_Left", this.GetType(), 0.GetType(), "");
             pluginManager.AddProperty("SLB_Licence_Left", this.GetType(), 0.GetType(), "");
             
-            pluginManager.AddProperty("SLB_Licence_Left", this.GetType(), true.GetType(), "");
-            pluginManager.AddProperty("SLB_SafetyRating_Left", this.GetType(), true.GetType(), "");
-            pluginManager.AddProperty("SLB_iRating_Left", this.GetType(), true.GetType(), "");
+            pluginManager.AddProperty("SLB_Licence_Left", this.GetType(), 0.GetType(), "");
+            pluginManager.AddProperty("SLB_SafetyRating_Left", this.GetType(), 0.GetType(), "");
+            pluginManager.AddProperty("SLB_iRating_Left", this.GetType(), 0.GetType(), "");
             pluginManager.AddProperty("SLB_iRGainEstimation_Left", this.GetType(), 0.GetType(), "");
             pluginManager.AddProperty("SLB_BestLapTime_Left", this.GetType(), 0.GetType(), "");
             pluginManager.AddProperty("SLB_DeltaToBest_Left", this.GetType(), 0.GetType(), "");

@@ -101,9 +101,7 @@ namespace TORRATIA.iRacingExtraProperties
             pluginManager.AddProperty("iRacing_Flags_Yellow", GetType(), false.GetType(), null, this.hideHiddenProps);
             pluginManager.AddProperty("iRacing_Flags_Red", GetType(), false.GetType(), null, this.hideHiddenProps);
             pluginManager.AddProperty("iRacing_Flags_Blue", GetType(), false.GetType(), null, this.hideHiddenProps);
-            // This property name has a trailing space, and it only matches when the name is given
-            // with that space.
-            pluginManager.AddProperty("iRacing_Flags_Debris ", GetType(), false.GetType(), null, this.hideHiddenProps);
+            pluginManager.AddProperty("iRacing_Flags_Debris", GetType(), false.GetType(), null, this.hideHiddenProps);
             pluginManager.AddProperty("iRacing_Flags_Crossed", GetType(), false.GetType(), null, this.hideHiddenProps);
             pluginManager.AddProperty("iRacing_Flags_Yellowwaving", GetType(), false.GetType(), null, this.hideHiddenProps);
             pluginManager.AddProperty("iRacing_Flags_Onelaptogreen", GetType(), false.GetType(), null, this.hideHiddenProps);

@@ -58,6 +58,7 @@ namespace TORRATIA.iRacingExtraProperties
                 // -1 is the reset value for P2PCount, and 0 is not used for it.
                 lBSLB_P2PCount[i] = -1;
                 lBSLB_P2PStatus[i] = false;
+                lBSLB_LapIncreased[i] = false;
                 // Each row colour goes back to "white". The licence, safety rating and iRating
                 // text fields go back to empty strings, not to shared defaults.
                 lBSLB_RowColor[i] = "white";
@@ -447,8 +448,6 @@ namespace TORRATIA.iRacingExtraProperties
             lBSLB_ClubName[Default_CarIdx] = default_Name;
             lBSLB_P2PCount[Default_CarIdx] = -1;
             lBSLB_P2PStatus[Default_CarIdx] = false;
-            // LapIncreased is reset only for the Default_CarIdx row. The 1 to 64 loop in
-            // Reset_SLBPropsDictionnaries does not write it.
             lBSLB_LapIncreased[Default_CarIdx] = false;
             lBSLB_RowColor[Default_CarIdx] = "white";
             lBSLB_Licence[Default_CarIdx] = "";

@@ -759,7 +759,7 @@ namespace TORRATIA.iRacingExtraProperties
                     pluginManager.SetPropertyValue("iRacing_Flags_Yellow", this.GetType(), (bool)pluginManager.GetPropertyValue("DataCorePlugin.GameRawData.Telemetry.SessionFlagsDetails.Isyellow"));
                     pluginManager.SetPropertyValue("iRacing_Flags_Red", this.GetType(), (bool)pluginManager.GetPropertyValue("DataCorePlugin.GameRawData.Telemetry.SessionFlagsDetails.Isred"));
                     pluginManager.SetPropertyValue("iRacing_Flags_Blue", this.GetType(), (bool)pluginManager.GetPropertyValue("DataCorePlugin.GameRawData.Telemetry.SessionFlagsDetails.Isblue"));
-                    pluginManager.SetPropertyValue("iRacing_Flags_Debris ", this.GetType(), (bool)pluginManager.GetPropertyValue("DataCorePlugin.GameRawData.Telemetry.SessionFlagsDetails.Isdebris"));
+                    pluginManager.SetPropertyValue("iRacing_Flags_Debris", this.GetType(), (bool)pluginManager.GetPropertyValue("DataCorePlugin.GameRawData.Telemetry.SessionFlagsDetails.Isdebris"));
                     pluginManager.SetPropertyValue("iRacing_Flags_Crossed", this.GetType(), (bool)pluginManager.GetPropertyValue("DataCorePlugin.GameRawData.Telemetry.SessionFlagsDetails.Iscrossed"));
                     pluginManager.SetPropertyValue("iRacing_Flags_Yellowwaving", this.GetType(), (bool)pluginManager.GetPropertyValue("DataCorePlugin.GameRawData.Telemetry.SessionFlagsDetails.IsyellowWaving"));
                     pluginManager.SetPropertyValue("iRacing_Flags_Onelaptogreen", this.GetType(), (bool)pluginManager.GetPropertyValue("DataCorePlugin.GameRawData.Telemetry.SessionFlagsDetails.IsoneLapToGreen"));
@@ -931,10 +931,11 @@ namespace TORRATIA.iRacingExtraProperties
                     !pitLaneLengthCalculated && 
                     pitspeedlimit != 0)
                 {
-                    // The lane length is taken as running from the entry, through the start/finish
-                    // line, to the exit. For example, entry 0.95 and exit 0.05 gives 1-0.95+0.05 =
-                    // 0.10 of the lap, which is 500 m on a 5000 m track.
-                    double PEPctTemp = 1 - pitEntryTrkPct[data.NewData.TrackName] + pitExitTrkPct[data.NewData.TrackName];
+                    // The lane runs from the entry to the exit, through the start/finish line when
+                    // the entry lies after the exit. For example, entry 0.95 and exit 0.05 gives
+                    // 1-0.95+0.05 = 0.10 of the lap, which is 500 m on a 5000 m track.
+                    double PEPctTemp = pitExitTrkPct[data.NewData.TrackName] - pitEntryTrkPct[data.NewData.TrackName];
+                    PEPctTemp = PEPctTemp < 0 ? PEPctTemp + 1 : PEPctTemp;
 
                     pitLaneLength = PEPctTemp * trackLength;
                     // Time at the speed limit: 500 m at 60 kph is 500/60*3.6 = 30 s. This is
@@ -1212,6 +1213,7 @@ namespace TORRATIA.iRacingExtraProperties
                         previousStintDuration[i] = (previousStintDuration[i - 1]);
                         previousStintLaps[i] = (previousStintLaps[i - 1]);
                         previousStintLapTimeAverage[i] = (previousStintLapTimeAverage[i - 1]);
+                        previousStintBestLapTime[i] = (previousStintBestLapTime[i - 1]);
                         PluginManager.AddProperty($"Stint_Previous_{i:00}_Duration", this.GetType(), previousStintDuration[i]);
                         PluginManager.AddProperty($"Stint_Previous_{i:00}_TimedLaps", this.GetType(), previousStintLaps[i]);
                         PluginManager.AddProperty($"Stint_Previous_{i:00}_LapTimeAverage", this.GetType(), previousStintLapTimeAverage[i]);
@@ -1363,7 +1365,7 @@ namespace TORRATIA.iRacingExtraProperties
 
                 if (time0Pit == 1000)
                 {
-                    time0 = DateTime.Now.Ticks;
+                    time0Pit = DateTime.Now.Ticks;
                     timePitSpeed = DateTime.Now.Ticks;
                     time0ToPitSpeed = 0;
                 }
@@ -1605,15 +1607,15 @@ namespace TORRATIA.iRacingExtraProperties
                         // kph slower than the player. The player must also be off the pit lane.
                         if (data.NewData.IsInPitLane == 0 && opponents[i].IsConnected && !opponents[i].IsCarInPitLane && opponents[i].RelativeDistanceToPlayer <= -30 && opponents[i].RelativeDistanceToPlayer >= -500 && opponents[i].Speed <= 50 && (opponents[i].Speed + 50) <= data.NewData.SpeedKmh)
                         {
-                            // Across all matching cars, slowCarAheadDistance keeps the smallest
-                            // relative distance value.
+                            // Across all matching cars, slowCarAheadDistance keeps the relative
+                            // distance nearest zero, the closest car's.
                             slowCarAhead = true;
 
                             //Stopped car that others are trying to avoid
                             stoppedCarAhead = opponents[i].Speed <= 5;
 
                             //Closest one distance to player, to evaluate how collision is likely (in m)
-                            slowCarAheadDistance = slowCarAheadDistance == null ? opponents[i].RelativeDistanceToPlayer : opponents[i].RelativeDistanceToPlayer < slowCarAheadDistance ? opponents[i].RelativeDistanceToPlayer : slowCarAheadDistance;
+                            slowCarAheadDistance = slowCarAheadDistance == null ? opponents[i].RelativeDistanceToPlayer : opponents[i].RelativeDistanceToPlayer > slowCarAheadDistance ? opponents[i].RelativeDistanceToPlayer : slowCarAheadDistance;
                         }
                     }
 
@@ -1706,7 +1708,7 @@ namespace TORRATIA.iRacingExtraProperties
                         PushToPassAllowed = false;
                     }
 
-                    Stopwatch_Start(20);
+                    Stopwatch_Stop(20);
                 }
                 #endregion
                 #region 1 FPS
@@ -2106,7 +2108,7 @@ namespace TORRATIA.iRacingExtraProperties
                     PluginManager.SetPropertyValue($"iRacing_Player_ClassName", this.GetType(), leaderboardClassName[myCarIdx]);
                     // The class index is 1-based in fastest-first order. 0 means the player's
                     // index lies outside the driver list.
-                    PluginManager.SetPropertyValue($"iRacing_Player_ClassIndex", this.GetType(), myCarIdx <= driverInfoDrivers.Length ? orderedcarClassRelSpeedList.IndexOf(driverInfoDrivers[myCarIdx].CarClassRelSpeed) + 1 : 0);
+                    PluginManager.SetPropertyValue($"iRacing_Player_ClassIndex", this.GetType(), myCarIdx < driverInfoDrivers.Length ? orderedcarClassRelSpeedList.IndexOf(driverInfoDrivers[myCarIdx].CarClassRelSpeed) + 1 : 0);
                     PluginManager.SetPropertyValue($"iRacing_Player_LicenceColor", this.GetType(), leaderboardLicColor[myCarIdx]);
                     PluginManager.SetPropertyValue($"iRacing_Player_SafetyRating", this.GetType(), leaderboardSafetyRating[myCarIdx]);
                     PluginManager.SetPropertyValue($"iRacing_Player_iRating", this.GetType(), leaderboardIRating[myCarIdx]);
@@ -2236,10 +2238,11 @@ namespace TORRATIA.iRacingExtraProperties
                             {
                                 
                                 // BinarySearch returns the bitwise complement of the insertion
-                                // point when the key is missing, so Abs gives insertion point plus
-                                // one. Clamping to 1..Count-1 ensures keyIndex-1 is always a valid
-                                // lower neighbour.
-                                int keyIndex = Extensions.Clamp(Math.Abs(pTrackerLapKeys.BinarySearch(opponents[i].TrackPositionPercent.Value)), 1, pTrackerLapKeys.Count - 1);
+                                // point when the key is missing, so its complement is the upper
+                                // neighbour. Clamping to 1..Count-1 ensures keyIndex-1 is always a
+                                // valid lower neighbour.
+                                int keyIndex = pTrackerLapKeys.BinarySearch(opponents[i].TrackPositionPercent.Value);
+                                keyIndex = Extensions.Clamp(keyIndex < 0 ? ~keyIndex : keyIndex, 1, pTrackerLapKeys.Count - 1);
                                 
                                 var near = pTrackerLapKeys[keyIndex];
                                 var diff = near - Convert.ToDouble(opponents[i].TrackPositionPercent);
@@ -2818,8 +2821,8 @@ namespace TORRATIA.iRacingExtraProperties
                         if (myPositionInClass > 1 && orderedLivePosition_MyClassList.Count >= myPositionInClass)
                         {
                             nonRelativeGapToPLayerAhead00 = leaderboardInterval[myCarIdx];
-                            bool gapIncreased = Increased($"nonrelativeBehindGapToPlayerColorInc00", Math.Round(Convert.ToDouble(nonRelativeGapToPLayerAhead00), gapColorRoundingDecimal), gapColorDelay);
-                            bool gapDecreased = Decreased($"nonrelativeBehindGapToPlayerColorDec00", Math.Round(Convert.ToDouble(nonRelativeGapToPLayerAhead00), gapColorRoundingDecimal), gapColorDelay);
+                            bool gapIncreased = Increased($"nonrelativeAheadGapToPlayerColorInc00", Math.Round(Convert.ToDouble(nonRelativeGapToPLayerAhead00), gapColorRoundingDecimal), gapColorDelay);
+                            bool gapDecreased = Decreased($"nonrelativeAheadGapToPlayerColorDec00", Math.Round(Convert.ToDouble(nonRelativeGapToPLayerAhead00), gapColorRoundingDecimal), gapColorDelay);
                             nonRelativeGapToPlayerColorAhead00 = !myPositionChanged & gapDecreased ? "#FF00c702" : !myPositionInClassChanged & gapIncreased ? "#FFFF5A00" : "Transparent";
                         }
 
@@ -2838,7 +2841,7 @@ namespace TORRATIA.iRacingExtraProperties
                         PluginManager.SetPropertyValue($"iRacing_NonRelativeDriverAheadInClass_00_GapToPlayerColor", this.GetType(), nonRelativeGapToPlayerColorAhead00);
                         PluginManager.SetPropertyValue($"iRacing_NonRelativeDriverBehindInClass_00_GapToPlayer", this.GetType(), nonRelativeGapToPLayerBehind00);
                         PluginManager.SetPropertyValue($"iRacing_NonRelativeDriverBehindInClass_00_GapToPlayerColor", this.GetType(), nonRelativeGapToPlayerColorBehind00);
-                        Stopwatch_Start(43);
+                        Stopwatch_Stop(43);
                     }
 
                     if (run1FPS)
@@ -2962,7 +2965,7 @@ namespace TORRATIA.iRacingExtraProperties
                         PluginManager.SetPropertyValue($"iRacing_NonRelativeDriverBehindInClass_00_Initials", this.GetType(), nonRelativeInitialsBehind00);
                         PluginManager.SetPropertyValue($"iRacing_NonRelativeDriverBehindInClass_00_BestLapTime", this.GetType(), nonRelativeBestLapTimeBehind00);
                         PluginManager.SetPropertyValue($"iRacing_NonRelativeDriverBehindInClass_00_LapsSinceLastPit", this.GetType(), nonRelativeLapsSinceLastPitBehind00);
-                        Stopwatch_Start(44);
+                        Stopwatch_Stop(44);
                     }
                 }
 
@@ -2974,8 +2977,8 @@ namespace TORRATIA.iRacingExtraProperties
 
                     int currSurface = (int)irData.Telemetry.CarIdxTrackSurface[carIdx];
                     int oldSurface = (int)irOldData.Telemetry.CarIdxTrackSurface[carIdx];
-                    int currLapDistPct = (int)irData.Telemetry.CarIdxLapDistPct[carIdx];
-                    int oldLapDistPct = (int)irOldData.Telemetry.CarIdxLapDistPct[carIdx];
+                    float currLapDistPct = irData.Telemetry.CarIdxLapDistPct[carIdx];
+                    float oldLapDistPct = irOldData.Telemetry.CarIdxLapDistPct[carIdx];
                     bool currOnPitRoad = (bool)irData.Telemetry.CarIdxOnPitRoad[carIdx];
                     bool oldOnPitRoad = (bool)irOldData.Telemetry.CarIdxOnPitRoad[carIdx];
 
@@ -2986,8 +2989,8 @@ namespace TORRATIA.iRacingExtraProperties
                         //In pit stall
                         if (currSurface == 1)
                         {
-                            // Stall time starts when the car is in the stall and its integer lap
-                            // fraction is unchanged. It stops on movement or when leaving the
+                            // Stall time starts when the car is in the stall and its lap fraction
+                            // is unchanged. It stops on movement or when leaving the
                             // stall.
                             if (currLapDistPct == oldLapDistPct && leaderboardLastPitInTime[carIdx] == 0)
                             {
@@ -3120,6 +3123,7 @@ namespace TORRATIA.iRacingExtraProperties
                         }
                     }
                     PluginManager.SetPropertyValue("iRacing_Session_PlayerClassBestLapTime", this.GetType(), sessionMyClassFastestLapTime);
+                    Stopwatch_Stop(48);
                 }
 
                 Stopwatch_Stop(29);
