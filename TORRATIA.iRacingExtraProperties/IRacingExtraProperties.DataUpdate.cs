@@ -401,11 +401,11 @@ namespace TORRATIA.iRacingExtraProperties
 
                 // Determine use of live position or not
 
-                irData.Telemetry.TryGetValue("SessionState", out object SsStatus);
-                sessionState = Convert.ToInt32(SsStatus);
+                irData.Telemetry.TryGetValue("SessionState", out object sessionStateData);
+                sessionState = Convert.ToInt32(sessionStateData);
 
-                irOldData.Telemetry.TryGetValue("SessionState", out object SsStatusOld);
-                sessionStateOld = Convert.ToInt32(SsStatusOld);
+                irOldData.Telemetry.TryGetValue("SessionState", out object sessionStateOldData);
+                sessionStateOld = Convert.ToInt32(sessionStateOldData);
                 
 
                 // Live positions from covered distance are used only in races, and only for
@@ -417,8 +417,8 @@ namespace TORRATIA.iRacingExtraProperties
                 isTeamEvent = (long)irData.SessionData.WeekendInfo.TeamRacing == 1;
 
                 //EnterExitReset
-                irData.Telemetry.TryGetValue("EnterExitReset", out object pitEntExtValue);
-                enterExitReset = Convert.ToInt32(pitEntExtValue);
+                irData.Telemetry.TryGetValue("EnterExitReset", out object enterExitResetData);
+                enterExitReset = Convert.ToInt32(enterExitResetData);
 
                 // Get player cardIdx
                 myCarIdx = TelemetryInt("PlayerCarIdx");
@@ -489,7 +489,7 @@ namespace TORRATIA.iRacingExtraProperties
                         }
                         pTrackerLapKeys = new List<double>(pTrackerLap.Keys);
 
-                        RefererenceLapQuality();
+                        ReferenceLapQuality();
                     }
                     else
                     {
@@ -555,7 +555,7 @@ namespace TORRATIA.iRacingExtraProperties
                                 endedLapTracking = true;
                                 startLapTracking = false;
 
-                                RefererenceLapQuality();
+                                ReferenceLapQuality();
                             }
                         }
                     }
@@ -637,8 +637,8 @@ namespace TORRATIA.iRacingExtraProperties
                 // Universal/FI3 Dash activated pages and set first on Dash Init
                 Stopwatch_Start(5);
 
-                // The list holds the page numbers (1 to 10) of the enabled pages, in order. pagei
-                // indexes into it, not into page numbers.
+                // The list holds the page numbers (1 to 10) of the enabled pages, in order.
+                // currentPageIndex indexes into it, not into page numbers.
                 if (updatePageList)
                 {
                     enabledPages.Clear();
@@ -658,13 +658,13 @@ namespace TORRATIA.iRacingExtraProperties
                     {
                         // The current page index wraps to the first enabled page when pages were
                         // disabled and the index now points past the list.
-                        if (pagei >= enabledPages.Count)
+                        if (currentPageIndex >= enabledPages.Count)
                         {
-                            pagei = 0;
+                            currentPageIndex = 0;
                         }
 
-                        Settings.USDFICurrentPage = pagei;
-                        pluginManager.SetPropertyValue("USDFIDashCurrentPage", this.GetType(), enabledPages[pagei]);
+                        Settings.USDFICurrentPage = currentPageIndex;
+                        pluginManager.SetPropertyValue("USDFIDashCurrentPage", this.GetType(), enabledPages[currentPageIndex]);
                     }
 
                     updatePageList = false;
@@ -934,10 +934,10 @@ namespace TORRATIA.iRacingExtraProperties
                     // The lane runs from the entry to the exit, through the start/finish line when
                     // the entry lies after the exit. For example, entry 0.95 and exit 0.05 gives
                     // 1-0.95+0.05 = 0.10 of the lap, which is 500 m on a 5000 m track.
-                    double PEPctTemp = pitExitTrkPct[data.NewData.TrackName] - pitEntryTrkPct[data.NewData.TrackName];
-                    PEPctTemp = PEPctTemp < 0 ? PEPctTemp + 1 : PEPctTemp;
+                    double pitLanePct = pitExitTrkPct[data.NewData.TrackName] - pitEntryTrkPct[data.NewData.TrackName];
+                    pitLanePct = pitLanePct < 0 ? pitLanePct + 1 : pitLanePct;
 
-                    pitLaneLength = PEPctTemp * trackLength;
+                    pitLaneLength = pitLanePct * trackLength;
                     // Time at the speed limit: 500 m at 60 kph is 500/60*3.6 = 30 s. This is
                     // computed once, per load, once both ends are known and the limit is non-zero.
                     driveThroughDuration = pitLaneLength / pitspeedlimit * 3.6; //3.6 to go from m/s to kph
@@ -972,7 +972,7 @@ namespace TORRATIA.iRacingExtraProperties
                     sectorLastDelta.Clear();
 
                     recordedSectorTimes = 0;
-                    timeOffest = 0;
+                    timeOffset = 0;
                     sectorLastTime[0] = TimeSpan.Zero;
                     optimalLapTime = TimeSpan.Zero;
 
@@ -1010,9 +1010,9 @@ namespace TORRATIA.iRacingExtraProperties
                     // one. This yields 1-based sector indices, so 0 means "none yet".
                     if (myLapDistPct > sectors[i].SectorStartPct)
                     {
-                        iSectoIndexTemp = sectors[i].SectorNum + 1;
+                        currentSectorIndex = sectors[i].SectorNum + 1;
                     }
-                    sectorindexNew = Convert.ToInt32(iSectoIndexTemp);
+                    sectorindexNew = Convert.ToInt32(currentSectorIndex);
                 }
 
                 //Update timeOffset in case of sector change
@@ -1031,7 +1031,7 @@ namespace TORRATIA.iRacingExtraProperties
                     // The time offset is the share of the last frame spent past the boundary. For
                     // example, being 0.001 past after moving 0.002 in a 16 ms frame gives 8 ms.
                     // The boundary time then moves back by that amount.
-                    timeOffest = (realLapDist / lapDistDev) * sessionTimeDev;
+                    timeOffset = (realLapDist / lapDistDev) * sessionTimeDev;
                 }
 
                 //Set some sectors invalid when furled pilot awaits position, or when incident was made during the sector
@@ -1046,7 +1046,7 @@ namespace TORRATIA.iRacingExtraProperties
                 {
                     // The old sector's end and the new sector's start are the same interpolated
                     // instant, so consecutive sectors add up with no gap.
-                    sectorEndtime[sectorindexOld] = newframeTime - timeOffest;
+                    sectorEndtime[sectorindexOld] = newframeTime - timeOffset;
                     sectorStarttime[sectorindexNew] = sectorEndtime[sectorindexOld];
 
                     // Shifts the ten-slot history down by one. Slot 0 then receives the sector
@@ -1224,17 +1224,17 @@ namespace TORRATIA.iRacingExtraProperties
                     pluginManager.SetPropertyValue($"Stint_Previous_{0:00}_Duration", this.GetType(), previousStintDuration[0]);
                     currentStintDuration.Restart();
 
-                    previousStintLaps[0] = currentStinLaps.Count;
+                    previousStintLaps[0] = currentStintLaps.Count;
                     pluginManager.SetPropertyValue($"Stint_Previous_{0:00}_TimedLaps", this.GetType(), previousStintLaps[0]);
                     // Average and best are zero for an empty stint, which avoids Average or Min on
                     // an empty list.
-                    previousStintLapTimeAverage[0] = currentStinLaps.Count > 0 ? TimeSpan.FromSeconds(currentStinLaps.Average()) : TimeSpan.Zero;
+                    previousStintLapTimeAverage[0] = currentStintLaps.Count > 0 ? TimeSpan.FromSeconds(currentStintLaps.Average()) : TimeSpan.Zero;
                     pluginManager.SetPropertyValue($"Stint_Previous_{0:00}_LapTimeAverage", this.GetType(), previousStintLapTimeAverage[0]);
-                    previousStintBestLapTime[0] = currentStinLaps.Count > 0 ? TimeSpan.FromSeconds(currentStinLaps.Min()) : TimeSpan.Zero;
+                    previousStintBestLapTime[0] = currentStintLaps.Count > 0 ? TimeSpan.FromSeconds(currentStintLaps.Min()) : TimeSpan.Zero;
                     pluginManager.SetPropertyValue($"Stint_Previous_{0:00}_BestLapTime", this.GetType(), previousStintBestLapTime[0]);
 
-                    currentStinLaps.Clear();
-                    pluginManager.SetPropertyValue($"Stint_Current_TimedLaps", this.GetType(), currentStinLaps.Count);
+                    currentStintLaps.Clear();
+                    pluginManager.SetPropertyValue($"Stint_Current_TimedLaps", this.GetType(), currentStintLaps.Count);
                     pluginManager.SetPropertyValue($"Stint_Current_LapTimeAverage", this.GetType(), TimeSpan.Zero);
                     pluginManager.SetPropertyValue($"Stint_Current_BestLapTime", this.GetType(), TimeSpan.Zero);
                 }
@@ -1271,13 +1271,13 @@ namespace TORRATIA.iRacingExtraProperties
                     // it is stored.
                     if (stintLapValid && data.NewData.LastLapTime.TotalSeconds > 0)
                     {
-                        currentStinLaps.Add(data.NewData.LastLapTime.TotalSeconds);
+                        currentStintLaps.Add(data.NewData.LastLapTime.TotalSeconds);
                     }
                     stintLapValid = true;
 
-                    pluginManager.SetPropertyValue($"Stint_Current_TimedLaps", this.GetType(), currentStinLaps.Count);
-                    pluginManager.SetPropertyValue($"Stint_Current_LapTimeAverage", this.GetType(), currentStinLaps.Count > 0 ? TimeSpan.FromSeconds(currentStinLaps.Average()) : TimeSpan.Zero);
-                    pluginManager.SetPropertyValue($"Stint_Current_BestLapTime", this.GetType(), currentStinLaps.Count > 0 ? TimeSpan.FromSeconds(currentStinLaps.Min()) : TimeSpan.Zero);
+                    pluginManager.SetPropertyValue($"Stint_Current_TimedLaps", this.GetType(), currentStintLaps.Count);
+                    pluginManager.SetPropertyValue($"Stint_Current_LapTimeAverage", this.GetType(), currentStintLaps.Count > 0 ? TimeSpan.FromSeconds(currentStintLaps.Average()) : TimeSpan.Zero);
+                    pluginManager.SetPropertyValue($"Stint_Current_BestLapTime", this.GetType(), currentStintLaps.Count > 0 ? TimeSpan.FromSeconds(currentStintLaps.Min()) : TimeSpan.Zero);
 
                     lapChanged = false;
                     lapChangedStopwatch.Reset();
@@ -1535,10 +1535,10 @@ namespace TORRATIA.iRacingExtraProperties
                     PluginManager.SetPropertyValue($"Hybrid_LastLap_Deploy", this.GetType(), HYSLapDeploy);
                 }
 
-                irData.Telemetry.TryGetValue("dcMGUKDeployMode", out object UIHYS);
+                irData.Telemetry.TryGetValue("dcMGUKDeployMode", out object deployModeData);
                 // -1 means the car has no deploy-mode channel. It maps to the empty mode and black
                 // colours in every branch below.
-                dcMGUKDeployMode = UIHYS == null ? -1 : Convert.ToInt32(UIHYS);
+                dcMGUKDeployMode = deployModeData == null ? -1 : Convert.ToInt32(deployModeData);
 
                 if (data.NewData.CarModel == "Porsche Mission R")
                 {
@@ -1652,14 +1652,14 @@ namespace TORRATIA.iRacingExtraProperties
 
                     refuelEnabled = TelemetryInt("dpFuelFill");
 
-                    fuelAddedPitsv = refuelEnabled == 0 ? 0 : irData.Telemetry.PitSvFuel;
+                    pitServiceFuel = refuelEnabled == 0 ? 0 : irData.Telemetry.PitSvFuel;
 
                     if (enterExitReset != 1)
                     {
                         // The refuel target is current fuel plus the pit service amount, capped at
                         // the tank size scaled by the restricted fuel share. It is frozen while a
                         // reset is pending.
-                        fuelRefuelTarget = Math.Round(Math.Min(fuel + fuelAddedPitsv, data.NewData.MaxFuel * restrictedMaxFuel), 1);
+                        fuelRefuelTarget = Math.Round(Math.Min(fuel + pitServiceFuel, data.NewData.MaxFuel * restrictedMaxFuel), 1);
                     }
 
                     pluginManager.SetPropertyValue("iRacing_FuelRefuelTarget", this.GetType(), fuelRefuelTarget);
@@ -1679,11 +1679,11 @@ namespace TORRATIA.iRacingExtraProperties
 
                     if (p2pCount == null)
                     {
-                        myP2Ppcount = 0;
+                        myP2PCount = 0;
                     }
                     else
                     {
-                        myP2Ppcount = ((int[])p2pCount)[myCarIdx];
+                        myP2PCount = ((int[])p2pCount)[myCarIdx];
                     }
 
 
@@ -1880,8 +1880,8 @@ namespace TORRATIA.iRacingExtraProperties
 
                     //Pit window is open display
 
-                    irData.Telemetry.TryGetValue("PitsOpen", out object openPitsIn);
-                    bool openPits = Convert.ToBoolean(openPitsIn);
+                    irData.Telemetry.TryGetValue("PitsOpen", out object pitsOpenData);
+                    bool openPits = Convert.ToBoolean(pitsOpenData);
 
                     // The window is open only when a stop is needed, the needed fuel fits in the
                     // usable tank, and pits are open.
@@ -2194,10 +2194,10 @@ namespace TORRATIA.iRacingExtraProperties
                     for (int i = 0; i < opponents.Count; i++)
                     {
                         int carIdx = opponentsCarIdx[(i)];
-                        int trackSurfaceTemp = (int)(irData.Telemetry.CarIdxTrackSurface[carIdx]);
+                        int trackSurface = (int)(irData.Telemetry.CarIdxTrackSurface[carIdx]);
                         // Track surfaces -1 and 1 freeze the lap count and covered distance, so
                         // cars out of the world or in the stall keep their last values.
-                        bool isModifiedCurrentLap = trackSurfaceTemp == -1 || trackSurfaceTemp == 1;
+                        bool isModifiedCurrentLap = trackSurface == -1 || trackSurface == 1;
 
                         // opponent position in class update
                         leaderboardClassArrayIndex[(carIdx)] = carClassList.IndexOf(leaderboardCarClassID[carIdx]);
@@ -2275,8 +2275,8 @@ namespace TORRATIA.iRacingExtraProperties
                 // Even slower loop based (1 iRacing sdk loops/sec)
                 if (run1FPS)
                 {
-                    irData.Telemetry.TryGetValue("CarIdxTireCompound", out object cmpd);
-                    var cmpd_idx = (int[])cmpd;
+                    irData.Telemetry.TryGetValue("CarIdxTireCompound", out object tireCompoundData);
+                    var tireCompounds = (int[])tireCompoundData;
                     Stopwatch_Start(32);
 
                     for (int i = 0; i < opponents.Count; i++)
@@ -2302,7 +2302,7 @@ namespace TORRATIA.iRacingExtraProperties
                         leaderboardPositionDisplayed[(carIdx)] = Settings.DisplayLiveClassPosition ? leaderboardPosition[(carIdx)] : opponents[(i)].Position;
                         // With no compound channel, every car shows compound 1. Values outside 0
                         // to 2 give an empty label and a transparent colour.
-                        int compound = cmpd_idx == null ? 1 : cmpd_idx[(carIdx)];
+                        int compound = tireCompounds == null ? 1 : tireCompounds[(carIdx)];
                         leaderboardTireCompound[(carIdx)] = compound == 2 ? "H" : compound == 1 ? "M" : compound == 0 ? "S" : "";
                         leaderboardTireCompoundColor[(carIdx)] = compound == 2 ? "White" : compound == 1 ? "Yellow" : compound == 0 ? "#FFFF5A00" : "Transparent";
 
@@ -2639,24 +2639,24 @@ namespace TORRATIA.iRacingExtraProperties
                             // ahead is at list index position-2, because positions are 1-based.
                             if (orderedLeaderboardLivePositionOnTrackList.Count >= opponents.Count && sessionState > 1)
                             {
-                                double? CarAheadIdx = null;
-                                if (leaderboardClassArrayIndex[(carIdx)] == (0)) { CarAheadIdx = orderedLivePosition_ClassList0[leaderboardPositionInClass[(carIdx)] - 2]; }
-                                if (leaderboardClassArrayIndex[(carIdx)] == (1)) { CarAheadIdx = orderedLivePosition_ClassList1[leaderboardPositionInClass[(carIdx)] - 2]; }
-                                if (leaderboardClassArrayIndex[(carIdx)] == (2)) { CarAheadIdx = orderedLivePosition_ClassList2[leaderboardPositionInClass[(carIdx)] - 2]; }
-                                if (leaderboardClassArrayIndex[(carIdx)] == (3)) { CarAheadIdx = orderedLivePosition_ClassList3[leaderboardPositionInClass[(carIdx)] - 2]; }
-                                if (leaderboardClassArrayIndex[(carIdx)] == (4)) { CarAheadIdx = orderedLivePosition_ClassList4[leaderboardPositionInClass[(carIdx)] - 2]; }
-                                if (leaderboardClassArrayIndex[(carIdx)] == (5)) { CarAheadIdx = orderedLivePosition_ClassList5[leaderboardPositionInClass[(carIdx)] - 2]; }
-                                if (leaderboardClassArrayIndex[(carIdx)] == (6)) { CarAheadIdx = orderedLivePosition_ClassList6[leaderboardPositionInClass[(carIdx)] - 2]; }
-                                if (leaderboardClassArrayIndex[(carIdx)] == (7)) { CarAheadIdx = orderedLivePosition_ClassList7[leaderboardPositionInClass[(carIdx)] - 2]; }
-                                if (leaderboardClassArrayIndex[(carIdx)] == (8)) { CarAheadIdx = orderedLivePosition_ClassList8[leaderboardPositionInClass[(carIdx)] - 2]; }
-                                if (leaderboardClassArrayIndex[(carIdx)] == (9)) { CarAheadIdx = orderedLivePosition_ClassList9[leaderboardPositionInClass[(carIdx)] - 2]; }
+                                double? carAheadIdx = null;
+                                if (leaderboardClassArrayIndex[(carIdx)] == (0)) { carAheadIdx = orderedLivePosition_ClassList0[leaderboardPositionInClass[(carIdx)] - 2]; }
+                                if (leaderboardClassArrayIndex[(carIdx)] == (1)) { carAheadIdx = orderedLivePosition_ClassList1[leaderboardPositionInClass[(carIdx)] - 2]; }
+                                if (leaderboardClassArrayIndex[(carIdx)] == (2)) { carAheadIdx = orderedLivePosition_ClassList2[leaderboardPositionInClass[(carIdx)] - 2]; }
+                                if (leaderboardClassArrayIndex[(carIdx)] == (3)) { carAheadIdx = orderedLivePosition_ClassList3[leaderboardPositionInClass[(carIdx)] - 2]; }
+                                if (leaderboardClassArrayIndex[(carIdx)] == (4)) { carAheadIdx = orderedLivePosition_ClassList4[leaderboardPositionInClass[(carIdx)] - 2]; }
+                                if (leaderboardClassArrayIndex[(carIdx)] == (5)) { carAheadIdx = orderedLivePosition_ClassList5[leaderboardPositionInClass[(carIdx)] - 2]; }
+                                if (leaderboardClassArrayIndex[(carIdx)] == (6)) { carAheadIdx = orderedLivePosition_ClassList6[leaderboardPositionInClass[(carIdx)] - 2]; }
+                                if (leaderboardClassArrayIndex[(carIdx)] == (7)) { carAheadIdx = orderedLivePosition_ClassList7[leaderboardPositionInClass[(carIdx)] - 2]; }
+                                if (leaderboardClassArrayIndex[(carIdx)] == (8)) { carAheadIdx = orderedLivePosition_ClassList8[leaderboardPositionInClass[(carIdx)] - 2]; }
+                                if (leaderboardClassArrayIndex[(carIdx)] == (9)) { carAheadIdx = orderedLivePosition_ClassList9[leaderboardPositionInClass[(carIdx)] - 2]; }
                                 // Interval is the difference of the two absolute gaps to the
                                 // leader, to one decimal.
-                                leaderboardInterval[(carIdx)] = Math.Round(Convert.ToDouble(leaderboardNonRelativeGapToLeader[(carIdx)] - leaderboardNonRelativeGapToLeader[Convert.ToInt32(CarAheadIdx)].GetValueOrDefault()), 1);
+                                leaderboardInterval[(carIdx)] = Math.Round(Convert.ToDouble(leaderboardNonRelativeGapToLeader[(carIdx)] - leaderboardNonRelativeGapToLeader[Convert.ToInt32(carAheadIdx)].GetValueOrDefault()), 1);
 
                                 if (trackedLapReady)
                                 {
-                                    double? intervalOnTrack = leaderboardCoveredDistance[Convert.ToInt32(CarAheadIdx)] - leaderboardCoveredDistance[(carIdx)];
+                                    double? intervalOnTrack = leaderboardCoveredDistance[Convert.ToInt32(carAheadIdx)] - leaderboardCoveredDistance[(carIdx)];
                                     // More than one lap to the car ahead is shown in laps.
                                     // Otherwise the timed interval is shown.
                                     leaderboardIntervalString[(carIdx)] = intervalOnTrack > 1 ? $"{intervalOnTrack:0.0}" + "L" : $"{leaderboardInterval[(carIdx)]:0.0}";
@@ -3049,7 +3049,7 @@ namespace TORRATIA.iRacingExtraProperties
 
                     //TrackerAngularPosition = 360 * laps percentage of track (value between 0 and 1 with 0.5 being start finish line, furthest point on track)
 
-                    double trackerTopValue_TEMP = opponents[i].IsCarInPitLane || !opponents[i].IsConnected ? 80 : 97.5;
+                    double trackerRadius = opponents[i].IsCarInPitLane || !opponents[i].IsConnected ? 80 : 97.5;
 
                     int trackerSizeValue_temp = opponents[i].IsCarInPitLane || !opponents[i].IsConnected ? 16 : 22;
                     int trackerFontSizeValue_temp = opponents[i].IsCarInPitLane || !opponents[i].IsConnected ? 8 : 11;
@@ -3060,8 +3060,8 @@ namespace TORRATIA.iRacingExtraProperties
                     // Places cars on a circle centred at (139,139), radius 97.5 on track and 80 in
                     // pits. The +0.5 turn puts fraction 0 at the bottom. For example, fraction
                     // 0.25 gives top 139 and left 139+97.5.
-                    trackerTopValue[i] = 139 + trackerTopValue_TEMP * Math.Cos(((Convert.ToDouble(opponents[i].TrackPositionPercent) + 0.5) * 2 * 3.141592));
-                    trackerLeftValue[i] = 139 - trackerTopValue_TEMP * Math.Sin(((Convert.ToDouble(opponents[i].TrackPositionPercent) + 0.5) * 2 * 3.141592));
+                    trackerTopValue[i] = 139 + trackerRadius * Math.Cos(((Convert.ToDouble(opponents[i].TrackPositionPercent) + 0.5) * 2 * 3.141592));
+                    trackerLeftValue[i] = 139 - trackerRadius * Math.Sin(((Convert.ToDouble(opponents[i].TrackPositionPercent) + 0.5) * 2 * 3.141592));
 
                     // The lapper marker is offset 9 px up and left of the car marker.
                     trackerLapperTopValue[i] = trackerTopValue[i] - 9;
@@ -3274,8 +3274,8 @@ namespace TORRATIA.iRacingExtraProperties
 
                             lBSLB_LapIncreased[gridArrayPosition] = leaderboardLapIncreased[carFillIdx];
 
-                            bool avoidCar = false;
-                            bool peilCar = false;
+                            bool carNumberChanged = false;
+                            bool carInTrouble = false;
                             bool isCarIdxSessionFlags = false;
                             irData.Telemetry.TryGetValue("CarIdxSessionFlags", out object CarIdxSessionFlags);
 
@@ -3290,13 +3290,13 @@ namespace TORRATIA.iRacingExtraProperties
                                 isCarIdxSessionFlags = ((((int[])CarIdxSessionFlags)[carFillIdx] & 0x080000) > 0 || (((int[])CarIdxSessionFlags)[carFillIdx] & 0x100000) > 0 || (((int[])CarIdxSessionFlags)[carFillIdx] & 0x010000) > 0 || (((int[])CarIdxSessionFlags)[carFillIdx] & 0x020000) > 0 || (((int[])CarIdxSessionFlags)[carFillIdx] & 0x0001) > 0);
                             }
 
-                            peilCar = irData.Telemetry.CarIdxTrackSurface[carFillIdx] == TrackLocation.OffTrack | isCarIdxSessionFlags;
+                            carInTrouble = irData.Telemetry.CarIdxTrackSurface[carFillIdx] == TrackLocation.OffTrack | isCarIdxSessionFlags;
 
                             // White flags a car number that changed on this row within 1000 ms. It
                             // takes precedence over red.
-                            avoidCar = Changed("SLBCarNb" + gridArrayPosition, lBSLB_CarNumber[gridArrayPosition], 1000);
+                            carNumberChanged = Changed("SLBCarNb" + gridArrayPosition, lBSLB_CarNumber[gridArrayPosition], 1000);
 
-                            lBSLB_RowColor[gridArrayPosition] = avoidCar ? "white" : (peilCar) ? "red" : "transparent";
+                            lBSLB_RowColor[gridArrayPosition] = carNumberChanged ? "white" : (carInTrouble) ? "red" : "transparent";
 
                         }
                     }
@@ -3560,11 +3560,11 @@ namespace TORRATIA.iRacingExtraProperties
                 // against this frame's replay state.
                 gameReplayOld = data.GameReplay;
 
-                #region for debuggg only
+                #region for debug only
 
                 Stopwatch_Stop(0);
                 
-                lastExecustionTime = stopwatch_List.ContainsKey(0) ? stopwatch_List[0].Last() : 0;
+                lastExecutionTime = stopwatch_List.ContainsKey(0) ? stopwatch_List[0].Last() : 0;
 
                 #endregion
 

@@ -121,10 +121,10 @@ namespace TORRATIA.iRacingExtraProperties
             pluginManager.AttachDelegate("iRacing_SpectatedCarIdx", GetType(), () => spectatedCarIdx);
             pluginManager.AttachDelegate("iRacing_OverallBestLapTimeCarIdx", GetType(), () => overallBestLapTimeCarIdx);
             pluginManager.AttachDelegate("iRacing_PlayerClassBestLapTimeCarIdx", GetType(), () => playerClassBestLapTimeCarIdx);
-            pluginManager.AttachDelegate("iRacing_Player_P2PCount", GetType(), () => myP2Ppcount);
+            pluginManager.AttachDelegate("iRacing_Player_P2PCount", GetType(), () => myP2PCount);
             pluginManager.AttachDelegate("iRacing_Player_P2PStatus", GetType(), () => myP2PStatus);
             pluginManager.AttachDelegate("SLB_Top15DividerVisible", GetType(), () => SLB_Top15DividerVisible);
-            pluginManager.AttachDelegate("DataUpdateFrametime", GetType(), () => lastExecustionTime);
+            pluginManager.AttachDelegate("DataUpdateFrametime", GetType(), () => lastExecutionTime);
         }
 
         /// <summary>

@@ -285,7 +285,7 @@ namespace TORRATIA.iRacingExtraProperties
         /// <summary>
         /// Lap values gathered during the current stint.
         /// </summary>
-        private readonly List<double> currentStinLaps = new List<double>();
+        private readonly List<double> currentStintLaps = new List<double>();
         /// <summary>
         /// Starts true.
         /// </summary>

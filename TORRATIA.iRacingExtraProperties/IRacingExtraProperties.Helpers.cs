@@ -195,7 +195,7 @@ namespace TORRATIA.iRacingExtraProperties
             int classDriversCount = classOpponentsIRatings.Count;
             // With 9 drivers, P2 gives (4.5 - 2) / 100 = 0.025.
             fudge = (classDriversCount / 2d - positionInClass) / 100;
-            tmpexpscore = 0;
+            expectedScore = 0;
             // The keys are read as 1..Count, so a gap in the keys skips one entry and any key
             // above Count is never added.
             for (int i = 1; i <= classDriversCount; i++)
@@ -208,13 +208,13 @@ namespace TORRATIA.iRacingExtraProperties
                     // rating model, scaled by weight. The loop includes every key, so an entry for
                     // the driver himself adds 0.5. The -0.5 in the final formula takes that back
                     // out.
-                    tmpexpscore = tmpexpscore + (1 - Math.Exp(-rk / weight)) * Math.Exp(-ri / weight) / ((1 - Math.Exp(-ri / weight)) * Math.Exp(-rk / weight) + (1 - Math.Exp(-rk / weight)) * Math.Exp(-ri / weight));
+                    expectedScore = expectedScore + (1 - Math.Exp(-rk / weight)) * Math.Exp(-ri / weight) / ((1 - Math.Exp(-ri / weight)) * Math.Exp(-rk / weight) + (1 - Math.Exp(-rk / weight)) * Math.Exp(-ri / weight));
                 }
             }
-            // Example: 10 drivers, P3, tmpexpscore 4.5, fudge 0 gives (10 - 3 - 4.0) * 200 / 10 =
+            // Example: 10 drivers, P3, expectedScore 4.5, fudge 0 gives (10 - 3 - 4.0) * 200 / 10 =
             // 60, shown as "+60". The divisor is the class count, so an empty dictionary divides
             // by zero. Math.Round on a double then gives NaN or infinity, not an exception.
-            var tmpIRGain = Math.Round((classDriversCount - positionInClass - (tmpexpscore - 0.5) - fudge) * 200 / classDriversCount);
+            var tmpIRGain = Math.Round((classDriversCount - positionInClass - (expectedScore - 0.5) - fudge) * 200 / classDriversCount);
             // The format "+0;-#" prints a sign on positive values. Zero falls into the first
             // section and shows as "+0".
             return (tmpIRGain.ToString("+0;-#"));
@@ -314,7 +314,7 @@ namespace TORRATIA.iRacingExtraProperties
 
             // // Split stint
             SLB_Top15DividerVisible = false;
-            currentStinLaps.Clear();
+            currentStintLaps.Clear();
 
             // // Empty some Dict
 
@@ -386,7 +386,7 @@ namespace TORRATIA.iRacingExtraProperties
         /// trackLength gives metres. With fewer than 2 keys, tmpDistance is empty and Average/Max
         /// throw.
         /// </summary>
-        public void RefererenceLapQuality()
+        public void ReferenceLapQuality()
         {
             List<double> tmpDistance = new List<double> { };
             int distanceAbove = 0;

@@ -526,17 +526,17 @@ namespace TORRATIA.iRacingExtraProperties
                 {
 
                     // Wraps forward. With 3 pages, index 2 goes to 0.
-                    pagei++;
-                    if (pagei >= enabledPages.Count)
+                    currentPageIndex++;
+                    if (currentPageIndex >= enabledPages.Count)
                     {
-                        pagei = 0;
+                        currentPageIndex = 0;
                     }
 
                     // The index is stored in Settings because the game-state handler restores
-                    // pagei from it.
-                    Settings.USDFICurrentPage = pagei;
+                    // currentPageIndex from it.
+                    Settings.USDFICurrentPage = currentPageIndex;
 
-                    pluginManager.SetPropertyValue("USDFIDashCurrentPage", GetType(), enabledPages[pagei]);
+                    pluginManager.SetPropertyValue("USDFIDashCurrentPage", GetType(), enabledPages[currentPageIndex]);
                 }
             });
             pluginManager.AddAction("UniversalDash_PreviousPage", GetType(), (a, b) =>
@@ -545,14 +545,14 @@ namespace TORRATIA.iRacingExtraProperties
                 if (enabledPages.Count > 0)
                 {
                     // Wraps backward. With 3 pages, index 0 goes to 2.
-                    pagei--;
-                    if (pagei < 0)
+                    currentPageIndex--;
+                    if (currentPageIndex < 0)
                     {
-                        pagei = enabledPages.Count - 1;
+                        currentPageIndex = enabledPages.Count - 1;
                     }
 
-                    Settings.USDFICurrentPage = pagei;
-                    pluginManager.SetPropertyValue("USDFIDashCurrentPage", GetType(), enabledPages[pagei]);
+                    Settings.USDFICurrentPage = currentPageIndex;
+                    pluginManager.SetPropertyValue("USDFIDashCurrentPage", GetType(), enabledPages[currentPageIndex]);
                 }
             });
             pluginManager.AddAction("UniversalDash_ToggleTopDisplay", GetType(), (a, b) =>
@@ -709,7 +709,7 @@ namespace TORRATIA.iRacingExtraProperties
 
                 // The page index is restored from the saved setting, and flags force the page list
                 // and settings to be rebuilt.
-                pagei = Settings.USDFICurrentPage;
+                currentPageIndex = Settings.USDFICurrentPage;
                 updatePageList = true;
                 updateSettingsGeneric = true;
                 loadedPitDistances = false;
@@ -735,7 +735,7 @@ namespace TORRATIA.iRacingExtraProperties
             else
             {
 
-                pagei = Settings.USDFICurrentPage;
+                currentPageIndex = Settings.USDFICurrentPage;
                 updatePageList = true;
                 updateSettingsGeneric = true;
                 loadedPitDistances = false;

@@ -36,7 +36,7 @@ namespace TORRATIA.iRacingExtraProperties
         private bool recordPitLanesFromReplays = false;
 
         // Common
-        private double lastExecustionTime = 0;
+        private double lastExecutionTime = 0;
         private bool iRacingRunning;
         private bool iRacingRunningOld;
         private bool gameReplayOld;
@@ -100,7 +100,7 @@ namespace TORRATIA.iRacingExtraProperties
 
         // USDFI
         private bool USDFIDashTopDisplayMode = false;
-        private int pagei;
+        private int currentPageIndex;
 
         // FUEL CALC
         private bool pitScreen = false;
@@ -130,7 +130,7 @@ namespace TORRATIA.iRacingExtraProperties
         private bool PitWindowIsOpen = false;
         private bool PitWindowIsOpenPushing = false;
         private double fuelRefuelTarget;
-        private double fuelAddedPitsv;
+        private double pitServiceFuel;
         private bool refuelToggle;
 
         // PIT INFO
@@ -300,7 +300,7 @@ namespace TORRATIA.iRacingExtraProperties
         private double globalSoF;
         private double myClassSoF;
         private double fudge;
-        private double tmpexpscore;
+        private double expectedScore;
 
         // Actual per-loop values
         private string sessionFlagsData;
@@ -311,7 +311,7 @@ namespace TORRATIA.iRacingExtraProperties
         private long myCarClassRelSpeed;
         // P2P
         private object p2pCount;
-        private int myP2Ppcount;
+        private int myP2PCount;
         /// <summary>
         /// Raw counterpart of myP2PStatus, kept as object for the same reason as p2pCount.
         /// </summary>
@@ -323,10 +323,10 @@ namespace TORRATIA.iRacingExtraProperties
         private TimeSpan currentSectorBestTime;
         private bool startTracking;
         private int recordedSectorTimes;
-        private double timeOffest;
+        private double timeOffset;
         private int sectorindexNew;
         private int sectorindexOld;
-        private long iSectoIndexTemp;
+        private long currentSectorIndex;
         private double newframeTime = 0;
         private double oldframeTime = 0;
         private TimeSpan optimalLapTime;

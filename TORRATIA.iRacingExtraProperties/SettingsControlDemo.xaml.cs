@@ -28,10 +28,10 @@ namespace TORRATIA.iRacingExtraProperties
         }
         private void EditControl(ControlName control)
         {
-            SimHub.Plugins.UI.ControlPicker new_action = new SimHub.Plugins.UI.ControlPicker();
-            new_action.TriggerName = control.Name;
-            new_action.PressType = PressType.Short;
-            new_action.ShowInputDialog(this, PluginManager, delegate (string newmapping, PressType pressType)
+            SimHub.Plugins.UI.ControlPicker controlPicker = new SimHub.Plugins.UI.ControlPicker();
+            controlPicker.TriggerName = control.Name;
+            controlPicker.PressType = PressType.Short;
+            controlPicker.ShowInputDialog(this, PluginManager, delegate (string newmapping, PressType pressType)
             {
                 // Runs only when the user confirms a new mapping; the chosen press type is
                 // ignored.
