@@ -66,7 +66,7 @@ namespace TORRATIA.ExtraInputProperties
                 { "7", Settings.HShifterDevice_7 }, { "R", Settings.HShifterDevice_R }
             };
 
-            string appDirectory = Convert.ToString(AppDomain.CurrentDomain.BaseDirectory);
+            string appDirectory = AppDomain.CurrentDomain.BaseDirectory;
             string wheelImagePath = appDirectory + "\\ImageLibrary\\Zenmetix\\Steering Wheels\\";
 
             if (Directory.Exists(wheelImagePath))
@@ -211,7 +211,7 @@ namespace TORRATIA.ExtraInputProperties
             wheelImagePathProp = "library:Zenmetix\\Steering Wheels\\" + Settings.WheelImageName + ".png";
             if (wheelImagePathProp != wheelImagePathPropOld)
             {
-                Settings.WheelImagePath = Convert.ToString(AppDomain.CurrentDomain.BaseDirectory) + "\\ImageLibrary\\Zenmetix\\Steering Wheels\\" + Settings.WheelImageName + ".png";
+                Settings.WheelImagePath = AppDomain.CurrentDomain.BaseDirectory + "\\ImageLibrary\\Zenmetix\\Steering Wheels\\" + Settings.WheelImageName + ".png";
                 pluginManager.SetPropertyValue("WheelImagePath", GetType(), wheelImagePathProp);
                 wheelImagePathPropOld = wheelImagePathProp;
             }

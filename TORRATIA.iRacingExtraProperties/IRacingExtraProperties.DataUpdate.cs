@@ -56,7 +56,7 @@ namespace TORRATIA.iRacingExtraProperties
             // call on every frame.
             if (WheelImagePathProp != WheelImagePathPropOld)
             {
-                Settings.WheelImagePath = Convert.ToString(AppDomain.CurrentDomain.BaseDirectory) + "\\ImageLibrary\\Zenmetix\\Steering Wheels\\" + Settings.WheelImageName + ".png";
+                Settings.WheelImagePath = AppDomain.CurrentDomain.BaseDirectory + "\\ImageLibrary\\Zenmetix\\Steering Wheels\\" + Settings.WheelImageName + ".png";
                 pluginManager.SetPropertyValue("WheelImagePath", this.GetType(), WheelImagePathProp);
                 WheelImagePathPropOld = WheelImagePathProp;
             }
@@ -414,7 +414,7 @@ namespace TORRATIA.iRacingExtraProperties
 
                 // check if it is a team event
 
-                isTeamEvent = (long)irData.SessionData.WeekendInfo.TeamRacing == 1;
+                isTeamEvent = irData.SessionData.WeekendInfo.TeamRacing == 1;
 
                 //EnterExitReset
                 irData.Telemetry.TryGetValue("EnterExitReset", out object enterExitResetData);
@@ -475,7 +475,7 @@ namespace TORRATIA.iRacingExtraProperties
                 // replay recording is enabled.
                 if (!loadedBestLap)
                 {
-                    pathPTrackerLap = Convert.ToString(AppDomain.CurrentDomain.BaseDirectory) + "\\PluginsData\\Common\\IRacingExtraPropertiesTrackedLaps\\" + trackName + "." + carModel + ".json";
+                    pathPTrackerLap = AppDomain.CurrentDomain.BaseDirectory + "\\PluginsData\\Common\\IRacingExtraPropertiesTrackedLaps\\" + trackName + "." + carModel + ".json";
 
                     if (File.Exists(pathPTrackerLap))
                     {
@@ -1066,9 +1066,7 @@ namespace TORRATIA.iRacingExtraProperties
 
                         // An invalid sector is stored as zero. Zero is treated as "no time" by the
                         // best-time and optimal-lap logic.
-                        var tempsectorLastTime = sectorValid ? TimeSpan.FromMilliseconds(sectorEndtime[sectorindexOld] - sectorStarttime[sectorindexOld] - 0.5) : TimeSpan.Zero;
-
-                        sectorLastTime[sectorindexOld] = TimeSpan.FromMilliseconds(tempsectorLastTime.TotalMilliseconds);
+                        sectorLastTime[sectorindexOld] = sectorValid ? TimeSpan.FromMilliseconds(sectorEndtime[sectorindexOld] - sectorStarttime[sectorindexOld] - 0.5) : TimeSpan.Zero;
 
                         if (sectorBestTime.ContainsKey(sectorindexOld))
                         {
@@ -1762,8 +1760,7 @@ namespace TORRATIA.iRacingExtraProperties
                     }
                     else
                     {
-                        var temp = SimHub.Plugins.DataPlugins.PersistantTracker.PersistantTrackerPlugin.AllTimeBestRecord.LapTime;
-                        myAllTimeBest = temp.TotalSeconds;
+                        myAllTimeBest = SimHub.Plugins.DataPlugins.PersistantTracker.PersistantTrackerPlugin.AllTimeBestRecord.LapTime.TotalSeconds;
                     }
                     Stopwatch_Stop(24);
                     #endregion
@@ -2047,8 +2044,7 @@ namespace TORRATIA.iRacingExtraProperties
 
                             if (!classSpeedToIRatings.ContainsKey(driverInfoDrivers[i].CarClassRelSpeed))
                             {
-                                var tempListSoF = new List<double>();
-                                classSpeedToIRatings[driverInfoDrivers[i].CarClassRelSpeed] = tempListSoF;
+                                classSpeedToIRatings[driverInfoDrivers[i].CarClassRelSpeed] = new List<double>();
                             }
                             classSpeedToIRatings[driverInfoDrivers[i].CarClassRelSpeed].Add(driverInfoDrivers[i].IRating);
 
@@ -2453,7 +2449,7 @@ namespace TORRATIA.iRacingExtraProperties
                         {
                             // The gain is the qualifying class position minus the displayed class
                             // position, plus 1. For example, 4 and 3 give +2.
-                            int gain = Convert.ToInt32(qualiClassPositions[carIdx]) - leaderboardPositionInClassDisplayed[carIdx] + 1;
+                            int gain = qualiClassPositions[carIdx] - leaderboardPositionInClassDisplayed[carIdx] + 1;
                             leaderboardPositionInClassGain[carIdx] = gain == 0 ? "=" : (gain.ToString("+0;-#"));
                             leaderboardPositionInClassGainColor[carIdx] = gain == 0 ? "Gray" : gain > 0 ? "#FF00c702" : "#FFFF5A00";
                         }
@@ -2830,7 +2826,7 @@ namespace TORRATIA.iRacingExtraProperties
                         // Its interval is negated, so the behind gap reads negative.
                         if (myPositionInClass < opponentsClass.Count && orderedLivePosition_MyClassList.Count > myPositionInClass)
                         {
-                            carBehindInClassCarIdx = (Convert.ToInt32(orderedLivePosition_MyClassList[myPositionInClass]));
+                            carBehindInClassCarIdx = orderedLivePosition_MyClassList[myPositionInClass];
                             nonRelativeGapToPLayerBehind00 = -leaderboardInterval[carBehindInClassCarIdx];
                             bool gapIncreased = Increased($"nonrelativeBehindGapToPlayerColorInc00", Math.Round(Convert.ToDouble(nonRelativeGapToPLayerBehind00), gapColorRoundingDecimal), gapColorDelay);
                             bool gapDecreased = Decreased($"nonrelativeBehindGapToPlayerColorDec00", Math.Round(Convert.ToDouble(nonRelativeGapToPLayerBehind00), gapColorRoundingDecimal), gapColorDelay);
@@ -2888,12 +2884,12 @@ namespace TORRATIA.iRacingExtraProperties
                         {
                             // Index position-2 is the car one place ahead, because the list is
                             // 0-based.
-                            carAheadInClassCarIdx = (Convert.ToInt32(orderedLivePosition_MyClassList[myPositionInClass - 2]));
+                            carAheadInClassCarIdx = orderedLivePosition_MyClassList[myPositionInClass - 2];
                             nonRelativePositionInClassAhead00 = leaderboardPositionInClassDisplayed[(carAheadInClassCarIdx)];
                             nonRelativeLastLapTimeAhead00 = leaderboardLastLapTime[(carAheadInClassCarIdx)];
                             nonRelativeClassColorAhead00 = leaderboardClassColor[(carAheadInClassCarIdx)];
                             nonRelativeNameAhead00 = leaderboardName[(carAheadInClassCarIdx)];
-                            nonRelativeGapChangeLastLapAhead00 = Convert.ToDouble((leaderboardGapChangeLastLap[(carAheadInClassCarIdx)]).TotalSeconds);
+                            nonRelativeGapChangeLastLapAhead00 = leaderboardGapChangeLastLap[carAheadInClassCarIdx].TotalSeconds;
                             nonRelativeLapDifferenceAhead00 = leaderboardLapDifference[(carAheadInClassCarIdx)];
                             nonRelativeLicenceColorAhead00 = leaderboardLicColor[(carAheadInClassCarIdx)];
                             nonRelativeLicenceStringAhead00 = leaderboardLicString[(carAheadInClassCarIdx)];
@@ -2908,12 +2904,12 @@ namespace TORRATIA.iRacingExtraProperties
                         }
                         if (myPositionInClass < opponentsClass.Count && orderedLivePosition_MyClassList.Count > myPositionInClass)
                         {
-                            carBehindInClassCarIdx = (Convert.ToInt32(orderedLivePosition_MyClassList[myPositionInClass]));
+                            carBehindInClassCarIdx = orderedLivePosition_MyClassList[myPositionInClass];
                             nonRelativePositionInClassBehind00 = leaderboardPositionInClassDisplayed[carBehindInClassCarIdx];
                             nonRelativeLastLapTimeBehind00 = leaderboardLastLapTime[carBehindInClassCarIdx];
                             nonRelativeClassColorBehind00 = leaderboardClassColor[carBehindInClassCarIdx];
                             nonRelativeNameBehind00 = leaderboardName[carBehindInClassCarIdx];
-                            nonRelativeGapChangeLastLapBehind00 = Convert.ToDouble((leaderboardGapChangeLastLap[carBehindInClassCarIdx]).TotalSeconds);
+                            nonRelativeGapChangeLastLapBehind00 = leaderboardGapChangeLastLap[carBehindInClassCarIdx].TotalSeconds;
                             nonRelativeLapDifferenceBehind00 = leaderboardLapDifference[carBehindInClassCarIdx];
                             nonRelativeLicenceColorBehind00 = leaderboardLicColor[carBehindInClassCarIdx];
                             nonRelativeLicenceStringBehind00 = leaderboardLicString[carBehindInClassCarIdx];
@@ -2979,8 +2975,8 @@ namespace TORRATIA.iRacingExtraProperties
                     int oldSurface = (int)irOldData.Telemetry.CarIdxTrackSurface[carIdx];
                     float currLapDistPct = irData.Telemetry.CarIdxLapDistPct[carIdx];
                     float oldLapDistPct = irOldData.Telemetry.CarIdxLapDistPct[carIdx];
-                    bool currOnPitRoad = (bool)irData.Telemetry.CarIdxOnPitRoad[carIdx];
-                    bool oldOnPitRoad = (bool)irOldData.Telemetry.CarIdxOnPitRoad[carIdx];
+                    bool currOnPitRoad = irData.Telemetry.CarIdxOnPitRoad[carIdx];
+                    bool oldOnPitRoad = irOldData.Telemetry.CarIdxOnPitRoad[carIdx];
 
                     // Pit timing only runs in SessionState 4, for connected cars within the
                     // previous opponent list's range.
@@ -3051,9 +3047,6 @@ namespace TORRATIA.iRacingExtraProperties
 
                     double trackerRadius = opponents[i].IsCarInPitLane || !opponents[i].IsConnected ? 80 : 97.5;
 
-                    int trackerSizeValue_temp = opponents[i].IsCarInPitLane || !opponents[i].IsConnected ? 16 : 22;
-                    int trackerFontSizeValue_temp = opponents[i].IsCarInPitLane || !opponents[i].IsConnected ? 8 : 11;
-
                     //Car tracker needs independentant array
                     trackerLapdistPct[i] = opponents[i].TrackPositionPercent;
 
@@ -3067,8 +3060,8 @@ namespace TORRATIA.iRacingExtraProperties
                     trackerLapperTopValue[i] = trackerTopValue[i] - 9;
                     trackerLapperLeftValue[i] = trackerLeftValue[i] - 9;
 
-                    trackerSizeValue[i] = trackerSizeValue_temp;
-                    trackerFontSizeValue[i] = trackerFontSizeValue_temp;
+                    trackerSizeValue[i] = opponents[i].IsCarInPitLane || !opponents[i].IsConnected ? 16 : 22;
+                    trackerFontSizeValue[i] = opponents[i].IsCarInPitLane || !opponents[i].IsConnected ? 8 : 11;
 
                     // The player's own car is never shown on the tracker.
                     trackerVisible[i] = leaderboardIsConnected[carIdx] && carIdx != myCarIdx;
@@ -3218,7 +3211,7 @@ namespace TORRATIA.iRacingExtraProperties
                                 // The first two characters of the licence string (the letter and
                                 // separator) are dropped, leaving only the rating.
                                 lBSLB_SafetyRating[gridArrayPosition] = leaderboardSafetyRating[carFillIdx].Substring(2);
-                                lBSLB_iRating[gridArrayPosition] = Settings.SLB_iRatingFormat_1 ? $"{Convert.ToDouble(leaderboardIRating[carFillIdx]) / 1000:0.0}" + "k" : leaderboardIRating[carFillIdx] + "";
+                                lBSLB_iRating[gridArrayPosition] = Settings.SLB_iRatingFormat_1 ? $"{leaderboardIRating[carFillIdx] / 1000:0.0}" + "k" : leaderboardIRating[carFillIdx] + "";
                                 lBSLB_LastLapTime[gridArrayPosition] = leaderboardLastLapTime[carFillIdx];
                                 lBSLB_LastLapColor[gridArrayPosition] = leaderboardLastLapColor[carFillIdx];
                                 lBSLB_CarNumber[gridArrayPosition] = leaderboardCarNumber[carFillIdx];

@@ -496,8 +496,8 @@ namespace TORRATIA.iRacingExtraProperties
         /// Pit entry and exit positions are stored as JSON under the application base directory, in
         /// PluginsData\Common. Keep the file names unchanged so data saved earlier is still found.
         /// </summary>
-        private readonly string pathPitEntryTrkPct = Convert.ToString(AppDomain.CurrentDomain.BaseDirectory) + @"\PluginsData\Common\IRacingExtraProperties.pitEntryTrkPct.json";
-        private readonly string pathPitExitTrkPct = Convert.ToString(AppDomain.CurrentDomain.BaseDirectory) + @"\PluginsData\Common\IRacingExtraProperties.pitExitTrkPct.json";
+        private readonly string pathPitEntryTrkPct = AppDomain.CurrentDomain.BaseDirectory + @"\PluginsData\Common\IRacingExtraProperties.pitEntryTrkPct.json";
+        private readonly string pathPitExitTrkPct = AppDomain.CurrentDomain.BaseDirectory + @"\PluginsData\Common\IRacingExtraProperties.pitExitTrkPct.json";
         /// <summary>
         /// Lap keys stored as track-position values. The list is not readonly, so it can be
         /// replaced as a whole.

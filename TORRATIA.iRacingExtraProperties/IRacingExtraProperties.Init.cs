@@ -62,7 +62,7 @@ namespace TORRATIA.iRacingExtraProperties
                 }
 
 
-                string appDirectory = Convert.ToString(AppDomain.CurrentDomain.BaseDirectory);
+                string appDirectory = AppDomain.CurrentDomain.BaseDirectory;
 
                 string missingCarModelsPath = appDirectory + "\\Logs\\TORRATIA.MissingLogos.txt";
                 string[] missingCarModels_File;
@@ -149,7 +149,7 @@ namespace TORRATIA.iRacingExtraProperties
             Settings.LapQuality = "";
 
 
-            string appDirectory = Convert.ToString(AppDomain.CurrentDomain.BaseDirectory);
+            string appDirectory = AppDomain.CurrentDomain.BaseDirectory;
             string wheelImagePath = appDirectory + "\\ImageLibrary\\Zenmetix\\Steering Wheels\\";
 
 

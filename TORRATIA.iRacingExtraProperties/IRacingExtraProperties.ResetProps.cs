@@ -267,12 +267,12 @@ namespace TORRATIA.iRacingExtraProperties
             pluginManager.AddProperty<string>("iRacing_SlowStoppedCarAheadDistance", GetType(), "");
 
             // Pit lane data
-            pluginManager.AddProperty<int?>("iRacing_PitEntryTrkPct", GetType(), nullvalue);
-            pluginManager.AddProperty<int?>("iRacing_PitExitTrkPct", GetType(), nullvalue);
-            pluginManager.AddProperty<int?>("iRacing_PitLaneLength", GetType(), nullvalue);
-            pluginManager.AddProperty<int?>("iRacing_PitDriveThroughDuration", GetType(), nullvalue);
-            pluginManager.AddProperty<int?>("iRacing_PitSpeedLimitKph", GetType(), nullvalue);
-            pluginManager.AddProperty<int?>("iRacing_PitSpeedLimitMph", GetType(), nullvalue);
+            pluginManager.AddProperty<int?>("iRacing_PitEntryTrkPct", GetType(), null);
+            pluginManager.AddProperty<int?>("iRacing_PitExitTrkPct", GetType(), null);
+            pluginManager.AddProperty<int?>("iRacing_PitLaneLength", GetType(), null);
+            pluginManager.AddProperty<int?>("iRacing_PitDriveThroughDuration", GetType(), null);
+            pluginManager.AddProperty<int?>("iRacing_PitSpeedLimitKph", GetType(), null);
+            pluginManager.AddProperty<int?>("iRacing_PitSpeedLimitMph", GetType(), null);
 
             // GapTrackingReady starts false on every reset. Anything that uses the gap values
             // needs this flag to become true first.

@@ -54,11 +54,6 @@ namespace TORRATIA.iRacingExtraProperties
         private List<Opponent> opponentsAheadInClass;
         private List<Opponent> opponentsBehindInClass;
         /// <summary>
-        /// Typed null for int? so conditional expressions can yield null where a bare null literal
-        /// has no type to infer. It is readonly and initialised to null, so it always stays null.
-        /// </summary>
-        private readonly int? nullvalue = null;
-        /// <summary>
         /// Menu icon required by IWPFSettingsV2, built from the embedded resource on each access.
         /// </summary>
         public System.Windows.Media.ImageSource PictureIcon => this.ToIcon(Resources.MenuIconiRacing);
