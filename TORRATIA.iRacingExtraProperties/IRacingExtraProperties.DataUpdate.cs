@@ -511,7 +511,7 @@ namespace TORRATIA.iRacingExtraProperties
                     if ((data.NewData.ReplayMode != "Replay" || recordRefLapFromReplays) && myEstTime != 0)
                     {
                         //stopping lap recording when exiting car
-                        if (myTrkLoc == -1 && myTrkLocOld != -1)
+                        if (myTrkLoc == (int)TrackLocation.NotInWorld && myTrkLocOld != (int)TrackLocation.NotInWorld)
                         {
                             Current.Info(pluginName + " - Reference lap recording stopped due to exiting the car");
                             RestartGapLapTracking();
@@ -685,7 +685,7 @@ namespace TORRATIA.iRacingExtraProperties
                         // 10 s. The outer one fires when that latch itself drops, which changes
                         // the screen about 10 s after pit exit. It does not fire if the car is
                         // back in the stall (location 1).
-                        if (Decreased("pitExitScreenChange10SecLater", Decreased("pitExitScreenChange", data.NewData.IsInPitLane, 10000), 1) && pitScreen && myTrkLoc != 1)
+                        if (Decreased("pitExitScreenChange10SecLater", Decreased("pitExitScreenChange", data.NewData.IsInPitLane, 10000), 1) && pitScreen && myTrkLoc != (int)TrackLocation.InPitStall)
                         {
                             pluginManager.TriggerAction("IRacingExtraProperties.UniversalDash_ChangeScreen");
                         }
@@ -697,7 +697,7 @@ namespace TORRATIA.iRacingExtraProperties
                         // replay, and only when the new location is 1 or 2.
                         if ((!irData.Telemetry.IsReplayPlaying && irOldData.Telemetry.IsReplayPlaying) || myTrkLoc != myTrkLocOld)
                         {
-                            if (myTrkLoc == 1 || myTrkLoc == 2)
+                            if (myTrkLoc == (int)TrackLocation.InPitStall || myTrkLoc == (int)TrackLocation.AproachingPits)
                             {
                                 pluginManager.TriggerAction("IRacingExtraProperties.UniversalDash_ChangeScreen");
                             }
@@ -1035,7 +1035,7 @@ namespace TORRATIA.iRacingExtraProperties
                 }
 
                 //Set some sectors invalid when furled pilot awaits position, or when incident was made during the sector
-                if (Convert.ToString(irData.Telemetry.SessionFlags).Contains("furled") || myIncidentCount != myOldIncidentCount || myTrkLocOld < 2 || myTrkLoc < 2)
+                if (Convert.ToString(irData.Telemetry.SessionFlags).Contains("furled") || myIncidentCount != myOldIncidentCount || myTrkLocOld < (int)TrackLocation.AproachingPits || myTrkLoc < (int)TrackLocation.AproachingPits)
                 {
                     sectorValid = false;
                 }
@@ -1200,7 +1200,7 @@ namespace TORRATIA.iRacingExtraProperties
                 #region Stint and fuel tracking
                 // Stint tracking
 
-                if ((myTrkLoc > 1 && (myTrkLocOld == 1 || myTrkLocOld == -1)) || (sessionStateOld < 4 && sessionState >= 4))
+                if ((myTrkLoc > (int)TrackLocation.InPitStall && (myTrkLocOld == (int)TrackLocation.InPitStall || myTrkLocOld == (int)TrackLocation.NotInWorld)) || (sessionStateOld < 4 && sessionState >= 4))
                 {
 
                     // A stint ends when the car leaves the stall or the world onto pit road or
@@ -1239,7 +1239,7 @@ namespace TORRATIA.iRacingExtraProperties
 
                 // The stint clock pauses while the car sits in the stall, so stall time is not
                 // counted in the stint.
-                if (myTrkLoc == 1 && myTrkLocOld != 1)
+                if (myTrkLoc == (int)TrackLocation.InPitStall && myTrkLocOld != (int)TrackLocation.InPitStall)
                 {
                     currentStintDuration.Stop();
                 }
@@ -1323,13 +1323,13 @@ namespace TORRATIA.iRacingExtraProperties
                 {
                     // Ticks are 100 ns, so dividing by 10,000,000 gives seconds. For example,
                     // 45,000,000 ticks gives 4.5 s. Only one reading is taken per standstill.
-                    time0To100 = Math.Round((time100 - time0) / 10000000d, 3);
+                    time0To100 = Math.Round((time100 - time0) / TimeSpan.TicksPerSecond, 3);
                     hasStopped100 = false;
                 }
 
                 if (speedmph > 60 && hasStopped60)
                 {
-                    time0To60 = Math.Round((time60 - time0) / 10000000d, 3);
+                    time0To60 = Math.Round((time60 - time0) / TimeSpan.TicksPerSecond, 3);
                     hasStopped60 = false;
                 }
 
@@ -1383,7 +1383,7 @@ namespace TORRATIA.iRacingExtraProperties
                 {
                     // Same tick-to-second conversion as the 0-100 timer, measured from the last
                     // standstill to the last instant below the threshold.
-                    time0ToPitSpeed = Math.Round((timePitSpeed - time0Pit) / 10000000d, 3);
+                    time0ToPitSpeed = Math.Round((timePitSpeed - time0Pit) / TimeSpan.TicksPerSecond, 3);
                     hasStoppedPit = false;
                 }
 
@@ -2193,7 +2193,7 @@ namespace TORRATIA.iRacingExtraProperties
                         int trackSurface = (int)(irData.Telemetry.CarIdxTrackSurface[carIdx]);
                         // Track surfaces -1 and 1 freeze the lap count and covered distance, so
                         // cars out of the world or in the stall keep their last values.
-                        bool isModifiedCurrentLap = trackSurface == -1 || trackSurface == 1;
+                        bool isModifiedCurrentLap = trackSurface == (int)TrackLocation.NotInWorld || trackSurface == (int)TrackLocation.InPitStall;
 
                         // opponent position in class update
                         leaderboardClassArrayIndex[(carIdx)] = carClassList.IndexOf(leaderboardCarClassID[carIdx]);
@@ -2983,7 +2983,7 @@ namespace TORRATIA.iRacingExtraProperties
                     if (sessionState == 4 && opponents[i].IsConnected && opponentsOld.Count > i) //In race and opponent is in current opponent section
                     {
                         //In pit stall
-                        if (currSurface == 1)
+                        if (currSurface == (int)TrackLocation.InPitStall)
                         {
                             // Stall time starts when the car is in the stall and its lap fraction
                             // is unchanged. It stops on movement or when leaving the
@@ -3003,7 +3003,7 @@ namespace TORRATIA.iRacingExtraProperties
                                 leaderboardLastPitStopDuration[(carIdx)] = Math.Round(irData.Telemetry.SessionTime - leaderboardLastPitInTime[carIdx],1);
                             }
                         }
-                        else if (currSurface > 1)
+                        else if (currSurface > (int)TrackLocation.InPitStall)
                         {
                             leaderboardLastPitInTime[carIdx] = 0;
                         }
@@ -3013,7 +3013,7 @@ namespace TORRATIA.iRacingExtraProperties
                         {
                             // Pit lane time starts only on a real entry from pit road or track,
                             // and is kept until the car is off pit road and not out of the world.
-                            if (!oldOnPitRoad && oldSurface > 1)
+                            if (!oldOnPitRoad && oldSurface > (int)TrackLocation.InPitStall)
                             {
                                 leaderboardLastPitLaneInTime[carIdx] = irData.Telemetry.SessionTime;
                             }
@@ -3023,7 +3023,7 @@ namespace TORRATIA.iRacingExtraProperties
                                 leaderboardLastPitLaneDuration[(carIdx)] = Math.Round(irData.Telemetry.SessionTime - leaderboardLastPitLaneInTime[carIdx],1);
                             }
                         }
-                        else if (currSurface != -1)
+                        else if (currSurface != (int)TrackLocation.NotInWorld)
                         {
                             leaderboardLastPitLaneInTime[carIdx] = 0;
                         }
@@ -3280,7 +3280,7 @@ namespace TORRATIA.iRacingExtraProperties
                             {
                                 // Any of the five tested bits in this car's session flags marks
                                 // the row red.
-                                isCarIdxSessionFlags = ((((int[])CarIdxSessionFlags)[carFillIdx] & 0x080000) > 0 || (((int[])CarIdxSessionFlags)[carFillIdx] & 0x100000) > 0 || (((int[])CarIdxSessionFlags)[carFillIdx] & 0x010000) > 0 || (((int[])CarIdxSessionFlags)[carFillIdx] & 0x020000) > 0 || (((int[])CarIdxSessionFlags)[carFillIdx] & 0x0001) > 0);
+                                isCarIdxSessionFlags = ((((int[])CarIdxSessionFlags)[carFillIdx] & (int)SessionFlags.furled) > 0 || (((int[])CarIdxSessionFlags)[carFillIdx] & (int)SessionFlags.repair) > 0 || (((int[])CarIdxSessionFlags)[carFillIdx] & (int)SessionFlags.black) > 0 || (((int[])CarIdxSessionFlags)[carFillIdx] & (int)SessionFlags.disqualify) > 0 || (((int[])CarIdxSessionFlags)[carFillIdx] & (int)SessionFlags.checkered) > 0);
                             }
 
                             carInTrouble = irData.Telemetry.CarIdxTrackSurface[carFillIdx] == TrackLocation.OffTrack | isCarIdxSessionFlags;

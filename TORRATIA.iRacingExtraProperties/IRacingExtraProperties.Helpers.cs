@@ -232,7 +232,7 @@ namespace TORRATIA.iRacingExtraProperties
                 }
                 // Example: two drivers rated 1600 each give sum = 2 * 2^-1 = 1, and 1600 / ln2 *
                 // ln(2 / 1) = 1600. The SoF of identical ratings is that rating.
-                return (Math.Round(1600 / Math.Log(2) * Math.Log(iRatingList.Count / sumProbabilities)));
+                return (Math.Round(weight * Math.Log(iRatingList.Count / sumProbabilities)));
             }
             else { return (0); }
         }
