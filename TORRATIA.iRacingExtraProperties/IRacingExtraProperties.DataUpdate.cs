@@ -1965,9 +1965,9 @@ namespace TORRATIA.iRacingExtraProperties
                     {
                         for (int i = 0; i < irData.SessionData.SessionInfo.Sessions[qualiSessionNum].ResultsPositions.Length; i++)
                         {
-                            int _CarIdx = Convert.ToInt32(irData.SessionData.SessionInfo.Sessions[qualiSessionNum].ResultsPositions[i].CarIdx);
-                            qualiPositions[_CarIdx] = Convert.ToInt32(irData.SessionData.SessionInfo.Sessions[qualiSessionNum].ResultsPositions[i].Position);
-                            qualiClassPositions[_CarIdx] = Convert.ToInt32(irData.SessionData.SessionInfo.Sessions[qualiSessionNum].ResultsPositions[i].ClassPosition);
+                            int resultCarIdx = Convert.ToInt32(irData.SessionData.SessionInfo.Sessions[qualiSessionNum].ResultsPositions[i].CarIdx);
+                            qualiPositions[resultCarIdx] = Convert.ToInt32(irData.SessionData.SessionInfo.Sessions[qualiSessionNum].ResultsPositions[i].Position);
+                            qualiClassPositions[resultCarIdx] = Convert.ToInt32(irData.SessionData.SessionInfo.Sessions[qualiSessionNum].ResultsPositions[i].ClassPosition);
                         }
                     }
                     Stopwatch_Stop(28);
@@ -2494,7 +2494,7 @@ namespace TORRATIA.iRacingExtraProperties
 
                             // Removing 10000 magical number for never pitted car on lap one (might need rework)
 
-                            leaderboardStintLength[(carIdx)] = (lastPitLap[(carIdx)] == 10000) ? default_StintLength : (leaderboardCurrentLap[(carIdx)] - lastPitLap[(carIdx)]);
+                            leaderboardStintLength[(carIdx)] = (lastPitLap[(carIdx)] == default_lastPitLap) ? default_StintLength : (leaderboardCurrentLap[(carIdx)] - lastPitLap[(carIdx)]);
 
                         }
                         else
@@ -2614,15 +2614,15 @@ namespace TORRATIA.iRacingExtraProperties
                             }
                             // Gap in laps from covered distance. More than one lap is shown as
                             // "1.3L"; within a lap the timed gap is shown, floored at 0.
-                            var gapToLeaderOnTrackString = leaderCoveredDist[(carClassSpeedKey)] - leaderboardCoveredDistance[(carIdx)];
-                            var gapToLeaderOnTrackType = $"{gapToLeaderOnTrackString:0.0}" + "L";
+                            var lapsToLeader = leaderCoveredDist[(carClassSpeedKey)] - leaderboardCoveredDistance[(carIdx)];
+                            var lapsToLeaderString = $"{lapsToLeader:0.0}" + "L";
 
-                            leaderboardGapToLeaderString[(carIdx)] = trackedLapReady ? (gapToLeaderOnTrackString > 1 ? gapToLeaderOnTrackType : $"{(leaderboardGapToLeader[(carIdx)] < 0 ? 0 : leaderboardGapToLeader[(carIdx)]):0.0}") : "";
+                            leaderboardGapToLeaderString[(carIdx)] = trackedLapReady ? (lapsToLeader > 1 ? lapsToLeaderString : $"{(leaderboardGapToLeader[(carIdx)] < 0 ? 0 : leaderboardGapToLeader[(carIdx)]):0.0}") : "";
 
                             // The absolute gap adds whole laps times the class lap time. For
                             // example, 2.3 laps behind with a 12 s gap and a 90 s lap gives
                             // 2*90+12 = 192 s.
-                            leaderboardNonRelativeGapToLeader[(carIdx)] = gapToLeaderOnTrackString <= 1 ? leaderboardGapToLeader[(carIdx)] : Math.Truncate(Convert.ToDouble(gapToLeaderOnTrackString)) * myClassEstLap + leaderboardGapToLeader[(carIdx)];
+                            leaderboardNonRelativeGapToLeader[(carIdx)] = lapsToLeader <= 1 ? leaderboardGapToLeader[(carIdx)] : Math.Truncate(Convert.ToDouble(lapsToLeader)) * myClassEstLap + leaderboardGapToLeader[(carIdx)];
 
 
                         }
