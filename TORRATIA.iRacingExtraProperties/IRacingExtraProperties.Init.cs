@@ -16,7 +16,6 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Media;
 using Application = System.Windows.Forms.Application;
-using bitInt = System.Int32;
 using Color = System.Windows.Media.Color;
 using Control = System.Windows.Controls.Control;
 using Label = System.Windows.Controls.Label;
